@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component with no fields or behaviour.
+/// </summary>
+public class Skill : MonoBehaviour {
+	public Skill()
+	{
+
+	}
+}
