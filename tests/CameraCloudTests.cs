@@ -1,0 +1,71 @@
+using UnityEngine;
+using Xunit;
+
+public class CameraCloudTests
+{
+    private static (Transform target, CameraFollow follow) Rig(bool fixedUpdate)
+    {
+        Engine.Reset();
+        Transform target = null;
+        CameraFollow follow = null;
+        Engine.Build(() =>
+        {
+            target = new GameObject("player").transform;
+            var rig = new GameObject("rig");
+            rig.transform.position = new Vector3(0, 5, -10);
+            new GameObject("camera").AddComponent<Camera>().transform.SetParent(rig.transform);
+            follow = rig.AddComponent<CameraFollow>();
+            follow.isFixedUpdate = fixedUpdate;
+            follow.targetTrans = target;
+        });
+        Engine.Frames(2);
+        return (target, follow);
+    }
+
+    [Fact]
+    public void FixedUpdateModeKeepsTheCameraBetweenItsOffsetsAndAboveItsStart()
+    {
+        var (target, follow) = Rig(true);
+        float Follow(float y)
+        {
+            target.position = new Vector3(0, y, 0);
+            Engine.Frames(1);
+            return follow.transform.position.y;
+        }
+        Assert.Equal(11f, Follow(10f), 3);  // too close above the target: pushed up to the minimum gap
+        Assert.Equal(11f, Follow(8f), 3);   // between the two offsets: stays
+        Assert.Equal(8f, Follow(3f), 3);    // too far above: pulled down to the start offset
+        Assert.Equal(5f, Follow(-20f), 3);  // never below the start height
+    }
+
+    [Fact]
+    public void LateUpdateModeKeepsTheRigidOffset()
+    {
+        var (target, follow) = Rig(false);
+        target.position = new Vector3(3, -20, 0);
+        Engine.Frames(1);
+        Assert.Equal(new Vector3(3, -15, -10), follow.transform.position);
+    }
+
+    [Fact]
+    public void CloudsDriftLeftAtTheirSpeedsAndWrapAround()
+    {
+        Engine.Reset();
+        Transform slow = null, fast = null;
+        Engine.Build(() =>
+        {
+            slow = new GameObject("slow").transform;
+            fast = new GameObject("fast").transform;
+            fast.position = new Vector3(-7, 2, 0);
+            new GameObject("clouds").AddComponent<Cloud>().clouds = new[]
+            {
+                new CloudInfo { moveSpeed = 1, myTrans = slow },
+                new CloudInfo { moveSpeed = 2, myTrans = fast },
+            };
+        });
+        Engine.Seconds(1f);
+        Assert.Equal(-1f, slow.position.x, 3);
+        Assert.Equal(7f, fast.position.x, 3);
+        Assert.Equal(2f, fast.position.y, 3);
+    }
+}
