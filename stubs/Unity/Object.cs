@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.CompilerServices;
 
 namespace UnityEngine
@@ -44,13 +45,9 @@ namespace UnityEngine
             if (go) go.transform.root.gameObject.keep = true;
         }
 
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            foreach (GameObject go in Engine.Live())
-                foreach (Component c in go.components)
-                    if (c is T t && go.activeInHierarchy) return t;
-            return null;
-        }
+        public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
+        public static T[] FindObjectsOfType<T>() where T : Object =>
+            Engine.Live().Where(go => go.activeInHierarchy).SelectMany(go => go.components).OfType<T>().ToArray();
     }
 
     public partial class GameObject : Object
