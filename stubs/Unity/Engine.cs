@@ -43,7 +43,7 @@ namespace UnityEngine
             }
             objects.Clear(); toDestroy.Clear(); coroutines.Clear(); invokes.Clear(); later.Clear(); scenes.Clear();
             sceneToLoad = null; activeScene = -1; inFrame = false; pendingWake = null;
-            Time.Reset(); Logs.Clear(); AudioSource.played.Clear(); Physics2D.touching.Clear();
+            Time.Reset(); Logs.Clear(); Screen.orientation = ScreenOrientation.Portrait; AudioSource.played.Clear(); Physics2D.touching.Clear();
             SceneManager.ClearHandlers(); PlayerPrefs.Reload();
             OnReset?.Invoke();
         }

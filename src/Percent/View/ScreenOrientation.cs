@@ -1,0 +1,4 @@
+namespace Percent.View
+{
+    public enum ScreenOrientation { HORIZONTAL, VERTICAL }
+}

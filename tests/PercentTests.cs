@@ -1,0 +1,186 @@
+using System.Globalization;
+using System.IO;
+using Percent;
+using Percent.Tween;
+using Percent.View;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+public class PercentTests
+{
+    [Fact]
+    public void GoHooksExtraDataToTheLoadThenLoadsScene1()
+    {
+        Engine.Reset();
+        bool scene1 = false;
+        Engine.AddScene(1, () => scene1 = true);
+        PlayerInfo info = null;
+        Engine.Build(() =>
+        {
+            info = new GameObject("info").AddComponent<PlayerInfo>();
+            var promo = new GameObject("promo").AddComponent<CrossPromotion>();
+            Engine.Set(promo, "promotion", new PromotionData());
+            new GameObject("go").AddComponent<Go>();
+        });
+        info.myData.diamond = 7;
+        info.SaveData();
+        info.myData.diamond = 0;
+        Engine.Seconds(1.4f);
+        Assert.Equal(7, info.myData.diamond);
+        Assert.False(scene1);
+        Engine.Seconds(0.2f);
+        Assert.True(scene1);
+        Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
+    }
+
+    static (CrossPromotion, GameObject) Background(PromotionData data)
+    {
+        CrossPromotion promo = null;
+        GameObject bg = null;
+        Engine.Build(() =>
+        {
+            promo = new GameObject("promo").AddComponent<CrossPromotion>();
+            Engine.Set(promo, "promotion", data);
+            bg = new GameObject("bg");
+            bg.transform.SetParent(promo.transform);
+            bg.AddComponent<RawImage>();
+            var tween = bg.AddComponent<ColorTween>();
+            tween.fromColor = Color.clear;
+            tween.toColor = Color.black;
+            bg.AddComponent<BackgroundView>().type = PromotionType.IMAGE;
+        });
+        return (promo, bg);
+    }
+
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void BackgroundHidesOnOtherTypeOrFailedLoad(bool loaded)
+    {
+        Engine.Reset();
+        var (promo, bg) = Background(loaded ? new PromotionData { type = PromotionType.VIDEO } : null);
+        Engine.Seconds(0.2f);
+        Assert.False(bg.activeSelf);
+        // Unsubscribed: a later show no longer reaches the view.
+        promo.show();
+        Assert.False(bg.GetComponent<RawImage>().raycastTarget);
+    }
+
+    [Fact]
+    public void BackgroundFadesInOnShowAndBackOnHide()
+    {
+        Engine.Reset();
+        var (promo, bg) = Background(new PromotionData { type = PromotionType.IMAGE });
+        var image = bg.GetComponent<RawImage>();
+        Engine.Seconds(0.2f);
+        Assert.True(bg.activeSelf);
+        Assert.False(image.raycastTarget);
+
+        promo.show();
+        Assert.True(image.raycastTarget);
+        Engine.Seconds(0.5f);
+        Assert.Equal(0.5f, image.color.a, 1);
+        Engine.Seconds(0.6f);
+        Assert.Equal(Color.black, image.color);
+
+        promo.hide();
+        Assert.False(image.raycastTarget);
+        Engine.Seconds(0.5f);
+        Assert.Equal(0.5f, image.color.a, 1);
+        Engine.Seconds(0.6f);
+        Assert.Equal(Color.clear, image.color);
+        // The colours are swapped back: showing again fades in again.
+        promo.show();
+        Engine.Seconds(1.1f);
+        Assert.Equal(Color.black, image.color);
+    }
+
+    [Theory]
+    [InlineData(UnityEngine.ScreenOrientation.Portrait, 1242, 2208)]
+    [InlineData(UnityEngine.ScreenOrientation.LandscapeRight, 2208, 1242)]
+    public void CanvasScalerResolutionFollowsOrientation(UnityEngine.ScreenOrientation orientation, float x, float y)
+    {
+        Engine.Reset();
+        Screen.orientation = orientation;
+        UnityEngine.UI.CanvasScaler scaler = null;
+        Engine.Build(() =>
+        {
+            var canvas = new GameObject("canvas");
+            scaler = canvas.AddComponent<UnityEngine.UI.CanvasScaler>();
+            canvas.AddComponent<Percent.View.CanvasScaler>();
+        });
+        Screen.orientation = UnityEngine.ScreenOrientation.Portrait;
+        Assert.Equal(new Vector2(x, y), scaler.referenceResolution);
+    }
+
+    [Theory]
+    [InlineData("fr-FR", "FR")]
+    [InlineData("es-419", "ZZ")]
+    public void RegionIsTwoLettersElseZZ(string culture, string region)
+    {
+        var old = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo(culture);
+        try { Assert.Equal(region, Util.getRegion()); }
+        finally { CultureInfo.CurrentCulture = old; }
+    }
+
+    [Fact]
+    public void DeleterClearsPrefsAndImageCache()
+    {
+        Engine.Reset();
+        PlayerPrefs.SetInt("best", 3);
+        string cache = Path.Combine(Application.temporaryCachePath, "images");
+        Directory.CreateDirectory(cache);
+        File.WriteAllText(Path.Combine(cache, "a.png"), "x");
+        Engine.Build(() =>
+        {
+            var deleter = new GameObject("deleter").AddComponent<Deleter>();
+            deleter.playerPref = true;
+            deleter.imageCache = true;
+        });
+        Assert.False(PlayerPrefs.HasKey("best"));
+        Assert.False(Directory.Exists(cache));
+    }
+
+    [Fact]
+    public void TranslatorShowsWordInLanguageElseDefaultWithItsFont()
+    {
+        Engine.Reset();
+        var korean = new Font();
+        Text[] labels = new Text[3];
+        Engine.Build(() =>
+        {
+            var lm = new GameObject("lang").AddComponent<LanguageManager>();
+            lm.mode = LanguageManager.Mode.MANUAL;
+            lm.language = SystemLanguage.Korean;
+            lm.defaultLanguage = SystemLanguage.English;
+            lm.fonts = new[] {
+                new LanguageManager.Fonts { lang = SystemLanguage.English, font = new Font() },
+                new LanguageManager.Fonts { lang = SystemLanguage.Korean, font = korean } };
+            lm.words = new[] {
+                Word("start", (SystemLanguage.English, "Start"), (SystemLanguage.Korean, "시작")),
+                Word("quit", (SystemLanguage.English, "Quit")) };
+            string[] ids = { "start", "quit", "nope" };
+            for (int i = 0; i < 3; i++)
+            {
+                var go = new GameObject(ids[i]);
+                labels[i] = go.AddComponent<Text>();
+                go.AddComponent<Translator>().wordId = ids[i];
+            }
+        });
+        Assert.Equal("시작", labels[0].text);
+        Assert.Equal("Quit", labels[1].text);
+        Assert.Equal("", labels[2].text);
+        Assert.Same(korean, labels[0].font);
+    }
+
+    static LanguageManager.Word Word(string id, params (SystemLanguage lang, string str)[] strs)
+    {
+        var t = new LanguageManager.Translated[strs.Length];
+        for (int i = 0; i < strs.Length; i++)
+            t[i] = new LanguageManager.Translated { lang = strs[i].lang, str = strs[i].str };
+        return new LanguageManager.Word { id = id, str = t };
+    }
+}
