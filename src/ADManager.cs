@@ -49,6 +49,7 @@ public class ADManager : MonoBehaviour
             DontDestroyOnLoad(gameObject);
 
             tracker = gameObject.AddComponent<PercentTracker>();
+            SceneManager.sceneLoaded += OnLevelWasLoaded_V_5_4_0;
         }
         else
         {
@@ -65,6 +66,7 @@ public class ADManager : MonoBehaviour
 
     public void InitAD()
     {
+        startBannerCoroutine();
     }
 
     private void InitBanner()
@@ -81,10 +83,13 @@ public class ADManager : MonoBehaviour
 
     public void ShowInterstitialAd()
     {
+        if (!IsNoAds())
+            IronSource.Agent.showInterstitial();
     }
 
     private void startBannerCoroutine()
     {
+        StartCoroutine(setStatusOfBanner());
     }
 
     /// <summary>
@@ -136,14 +141,17 @@ public class ADManager : MonoBehaviour
 
     public void ShowBanner()
     {
+        isShowBanner = true;
     }
 
     public void HideBanner()
     {
+        isShowBanner = false;
     }
 
     void OnLevelWasLoaded_V_5_4_0(Scene scene, LoadSceneMode mode)
     {
+        currentSceneIndex = scene.buildIndex;
     }
 
     //用于激励视频

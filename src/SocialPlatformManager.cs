@@ -47,7 +47,7 @@ public class SocialPlatformManager : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-
+        Social.localUser.Authenticate(HandleAuthenticated);
 	}
 	
     static void HandleGPGSLoggedOut(bool success)
@@ -79,16 +79,17 @@ public class SocialPlatformManager : MonoBehaviour {
     #region Score/LeaderBoard
     public void ScoreReport(int score)
     {
+        ReportLeaderBoardScore(BEST_SCORE_LEADER_BOARD, score);
     }
        
     
     public void LeaderBoardReport(float score, int demical=0)
     {
-
+        ReportLeaderBoardScore(BEST_SCORE_LEADER_BOARD, (long)System.Math.Round(score * System.Math.Pow(10, demical)));
     }
     public void LeaderBoardReport(int score, int demical = 0)
     {
-
+        ReportLeaderBoardScore(BEST_SCORE_LEADER_BOARD, score);
     }
     static void HandleLeaderBoardReported(bool success)
     {
@@ -113,7 +114,7 @@ public class SocialPlatformManager : MonoBehaviour {
 
     public void ReportLeaderBoardScore(string leaderboardID, long score)
     {
-        
+        Social.ReportScore(score, leaderboardID, HandleLeaderBoardReported);
     }
     #endregion
 
@@ -122,16 +123,19 @@ public class SocialPlatformManager : MonoBehaviour {
     
     public void GetLegendaryWeapon()
     {
-
+        ReportAchievementProgress(ACHIEVEMENT_LEGENDARYWEAPON, 100);
     }
 
     public void WaveClearAchievementCheck(int num)
     {
-
+        string id = num == 10 ? ACHIEVEMENT_WAVE10_CLEAR : num == 20 ? ACHIEVEMENT_WAVE20_CLEAR
+            : num == 30 ? ACHIEVEMENT_WAVE30_CLEAR : num == 40 ? ACHIEVEMENT_WAVE40_CLEAR : null;
+        if (id != null)
+            ReportAchievementProgress(id, 100);
     }
     public void ReportAchievementProgress(string achievementId, double progress)
     {
-        
+        Social.ReportProgress(achievementId, progress, HandleAchieVEmentReported);
     }
 
 
@@ -153,11 +157,11 @@ public class SocialPlatformManager : MonoBehaviour {
     #region UI
     public void ShowAchievements()
     {
-
+        Social.ShowAchievementsUI();
     }
     public void ShowLeaderBoard()
     {
-
+        Social.ShowLeaderboardUI();
     }
     #endregion
 }
