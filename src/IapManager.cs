@@ -5,6 +5,7 @@ using System.Text;
 using Boomlagoon.JSON;
 using UnityEngine.Purchasing;
 using Percent.Event;
+using AdUnion;
 
 public class IapManager : MonoBehaviour,IStoreListener{
     
@@ -200,6 +201,8 @@ public class IapManager : MonoBehaviour,IStoreListener{
 
     private void BuyProductID(string productId)
     {
+        isBuy = true;
+        if (loadingBlockOn != null) loadingBlockOn();
         Adunion4Unity.Instance.Pay(productId);
         AdPayCallback.Instance.SetCallback(handlePurchaseSuccess);
     }
@@ -222,7 +225,8 @@ public class IapManager : MonoBehaviour,IStoreListener{
     }
     public void RestoreCheck()
     {
-
+        if (loadingBlockOn != null) loadingBlockOn();
+        StartCoroutine(RestoreCheckDirection());
     }
 
     IEnumerator RestoreCheckDirection()

@@ -1,0 +1,52 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UIMainManager : MonoBehaviour
+{
+    public static UIMainManager Instance;
+
+    public UIStore ui_store;
+
+    void Awake()
+    {
+        Instance = this;
+    }
+}
+
+// The lobby's store screen: gives each product bought and hides those that can be bought only once.
+public class UIStore : MonoBehaviour
+{
+    [SerializeField] private Text diamondText;
+    [SerializeField] private GameObject noAds, doubleCoin, starterPack, knightPack, royalPack, superRoyalPack;
+    [SerializeField] private int diamondSmall, diamondMiddle, diamondLarge, diamondLarge2, diamondLarge3;
+    [SerializeField] private int starterPackDiamond, knightPackDiamond, royalPackDiamond, superRoyalPackDiamond;
+
+    public void NoAdsCheck() { noAds.SetActive(!PlayerInfo.Instance.myData.isRemoveADS); }
+    public void DoubleCoinCheck() { doubleCoin.SetActive(!PlayerInfo.Instance.myData.isDoubleCoin); }
+
+    public void BuyDiamondSmallSuccess() { AddDiamond(diamondSmall); }
+    public void BuyDiamondMiddleSuccess() { AddDiamond(diamondMiddle); }
+    public void BuyDiamondLargeSuccess() { AddDiamond(diamondLarge); }
+    public void BuyDiamondLargeSuccess2() { AddDiamond(diamondLarge2); }
+    public void BuyDiamondLargeSuccess3() { AddDiamond(diamondLarge3); }
+
+    public void BuyStarterPackSuccess() { PlayerInfo.Instance.myData.isBuyStarterPack = true; AddDiamond(starterPackDiamond); }
+    public void BuyKnightPackSuccess() { PlayerInfo.Instance.myData.isBuyKnightPack = true; AddDiamond(knightPackDiamond); }
+    public void BuyRoyalPackSuccess() { PlayerInfo.Instance.myData.isBuyRoyalPack = true; AddDiamond(royalPackDiamond); }
+    public void BuySuperRoyalPackSuccess() { PlayerInfo.Instance.myData.isBuySuperRoyalPack = true; AddDiamond(superRoyalPackDiamond); }
+
+    public void PackCheck()
+    {
+        var data = PlayerInfo.Instance.myData;
+        starterPack.SetActive(!data.isBuyStarterPack);
+        knightPack.SetActive(!data.isBuyKnightPack);
+        royalPack.SetActive(!data.isBuyRoyalPack);
+        superRoyalPack.SetActive(!data.isBuySuperRoyalPack);
+    }
+
+    private void AddDiamond(int value)
+    {
+        PlayerInfo.Instance.AddDiamond(value);
+        diamondText.text = PlayerInfo.Instance.myData.diamond.ToString();
+    }
+}
