@@ -3,7 +3,7 @@ using DG.Tweening;
 using UnityEngine;
 
 /// <summary>
-/// Sky boss. It falls in, then parks at targetY. Health thresholds make it dive and bounce back up.
+/// Sky boss. It falls in, then parks at targetY. The first health threshold lays eggs, later ones dive.
 /// </summary>
 public class BuildingBossEagle : Building
 {
@@ -19,6 +19,7 @@ public class BuildingBossEagle : Building
     [SerializeField] Transform spawnPosTrans;
 
     bool isSkilling;
+    bool isEggLaid;
 
     /// <summary>
     /// True only during a dive. It tells AfterBounce to finish the pattern instead of just parking.
@@ -197,7 +198,8 @@ public class BuildingBossEagle : Building
     /// </summary>
     void PartternStart()
     {
-        StartCoroutine(PartternCoroutine());
+        StartCoroutine(isEggLaid ? PartternCoroutine() : PatternSpawnEggCoroutine());
+        isEggLaid = true;
 
     }
 

@@ -57,8 +57,8 @@ public class BuildingBossTrain : Building
         {
             isDropDown = false;
             isSkilling = false;
-            // Ratio in percent with two decimals, e.g. 4321/10000 HP gives 0.43.
-            float checkRatio = (floorList[0].nowHp * 10000 / floorList[0].maxHp).IntValue() / 100f;
+            // Ratio from 0 to 1 with four decimals, e.g. 4321/10000 HP gives 0.4321.
+            float checkRatio = (floorList[0].nowHp * 10000 / floorList[0].maxHp).IntValue() / 10000f;
             if (checkRatio < targetRatio)
             {
                 targetRatio -= decreaseTargetRatio;
@@ -92,7 +92,7 @@ public class BuildingBossTrain : Building
         if(floorList.Count > 0 && !isSkilling)
         {
             Debug.Log("여기에 또 들어오면 안됨");
-            float checkRatio = (floorList[0].nowHp * 10000 / floorList[0].maxHp).IntValue() / 100f;
+            float checkRatio = (floorList[0].nowHp * 10000 / floorList[0].maxHp).IntValue() / 10000f;
             if (checkRatio <= targetRatio)
             {
                 PartternStart();

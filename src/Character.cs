@@ -203,6 +203,8 @@ public class Character : MonoBehaviour
         if (rigidbody2D.velocity.y < -15)
             return;
 
+        // The velocity at the collision sets the time: 20 up or faster gives 0.4, 0 or below 0.7.
+        float level = Mathf.InverseLerp(20, 0, rigidbody2D.velocity.y);
         rigidbody2D.velocity = Vector3.zero;
 
 
@@ -213,9 +215,6 @@ public class Character : MonoBehaviour
             rigidbody2D.gravityScale = col.rigidbody.gravityScale;
         }
         
-
-        // Velocity is zeroed just above, so level is always 1 and time is always 0.7.
-        float level = Mathf.InverseLerp(20, 0, rigidbody2D.velocity.y);
 
         float time = Mathf.Lerp(0.4f, 0.7f, level);
 

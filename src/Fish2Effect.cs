@@ -22,7 +22,7 @@ public class Fish2Effect : FloorBreakEffect
     /// </summary>
     public override void HitSound()
     {
-        switch (UnityEngine.Random.Range(0, 1))
+        switch (UnityEngine.Random.Range(0, 3))
         {
             case 0:
                 AudioManager.Instance.PlaySFX("wood_hit1");

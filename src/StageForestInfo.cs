@@ -163,8 +163,7 @@ public class StageForestInfo : StageInfo
 
 	public override void SpawnFirstSpecial()
 	{
-		// The first and second special spawns both use the slime prefab.
-		GameObject obj = Object.Instantiate(slimeSrc, new Vector3(0f, PlayerController.Instance.transform.position.y + 16f, 0f), Quaternion.identity);
+		GameObject obj = Object.Instantiate(mushroomSrc, new Vector3(0f, PlayerController.Instance.transform.position.y + 16f, 0f), Quaternion.identity);
 		Building component = obj.GetComponent<Building>();
 		BuildingManager.Instance.AddBuilding(component);
 	}

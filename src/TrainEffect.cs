@@ -2,8 +2,8 @@ public class TrainEffect :FloorBreakEffect
 {
     public override void BrokenEffect()
     {
-        if (StageDesertInfo.Instance)
-            StageDesertInfo.Instance.BossParticle(transform.position, 22);
+        if (StageSteamPunkInfo.Instance)
+            StageSteamPunkInfo.Instance.BossParticle(transform.position, 22);
     }
 
     public override void BrokenSound()

@@ -25,7 +25,7 @@ public class WoodEffect3 : FloorBreakEffect
     {
         // The index picks which wood hit sound plays. Each case returns, so only one sound is
         // played.
-        switch (UnityEngine.Random.Range(0, 1))
+        switch (UnityEngine.Random.Range(0, 3))
         {
             case 0:
                 AudioManager.Instance.PlaySFX("wood_hit1");
