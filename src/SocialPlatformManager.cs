@@ -89,7 +89,7 @@ public class SocialPlatformManager : MonoBehaviour {
     }
     public void LeaderBoardReport(int score, int demical = 0)
     {
-        ReportLeaderBoardScore(BEST_SCORE_LEADER_BOARD, score);
+        ReportLeaderBoardScore(BEST_SCORE_LEADER_BOARD, score * (long)System.Math.Pow(10, demical));
     }
     static void HandleLeaderBoardReported(bool success)
     {

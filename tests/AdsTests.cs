@@ -94,8 +94,8 @@ public class AdsTests
         Assert.Equal(1, Logged("Handle Authenticated Success"));
         social.ScoreReport(120);
         social.LeaderBoardReport(12.34f, 2);
-        social.LeaderBoardReport(7);
-        Assert.Equal(new[] { (S.BEST_SCORE_LEADER_BOARD, 120L), (S.BEST_SCORE_LEADER_BOARD, 1234L), (S.BEST_SCORE_LEADER_BOARD, 7L) }, Social.scores);
+        social.LeaderBoardReport(7, 1);
+        Assert.Equal(new[] { (S.BEST_SCORE_LEADER_BOARD, 120L), (S.BEST_SCORE_LEADER_BOARD, 1234L), (S.BEST_SCORE_LEADER_BOARD, 70L) }, Social.scores);
         Engine.Frames(1);
         Assert.Equal(3, Logged("Leaderboard Report Success"));
     }
