@@ -351,7 +351,7 @@ namespace UnityEngine
 
         private static GameObject CopyTree(GameObject source, Dictionary<object, object> map, Transform parent)
         {
-            var go = new GameObject(source.name) { tag = source.tag, layer = source.layer, selfActive = source.selfActive };
+            var go = new GameObject(source.name) { tag = source.tag, selfActive = source.selfActive };
             map[source] = go;
             map[source.transform] = go.transform;
             Transform from = source.transform, to = go.transform;

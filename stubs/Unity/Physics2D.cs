@@ -31,7 +31,7 @@ namespace UnityEngine
 
     public partial class BoxCollider2D : Collider2D
     {
-        public Vector2 size { get; set; } = Vector2.one;
+        public Vector2 size { get; set; } = new Vector2(1, 1);
         public Vector2 offset { get; set; }
         internal override (Vector2 min, Vector2 max) Box()
         {

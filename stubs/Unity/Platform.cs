@@ -27,10 +27,8 @@ namespace UnityEngine
         public static float time => (float)now;
         public static float timeScale { get; set; } = 1f;
         public static float deltaTime => 0.02f * timeScale;
-        public static float unscaledDeltaTime => 0.02f;
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static int frameCount { get; private set; }
-        public static float realtimeSinceStartup => frameCount * 0.02f;
         internal static void Advance() { frameCount++; now += deltaTime; }
         internal static void Reset() { now = 0; frameCount = 0; timeScale = 1f; }
     }
@@ -45,7 +43,6 @@ namespace UnityEngine
             Engine.Logs.Add(text);
             Console.WriteLine(text);
         }
-        public static void LogWarning(object message) => Log(message);
         public static void LogError(object message) => Log(message);
     }
 
@@ -71,8 +68,6 @@ namespace UnityEngine
     public static class Screen
     {
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
-        public static int width { get; set; } = 1242;
-        public static int height { get; set; } = 2208;
     }
 
     public static class PlayerPrefs

@@ -31,8 +31,6 @@ namespace UnityEngine
     public partial class CanvasGroup : Behaviour
     {
         public float alpha { get; set; } = 1f;
-        public bool interactable { get; set; } = true;
-        public bool blocksRaycasts { get; set; } = true;
     }
 
     public partial class AudioSource : Behaviour
@@ -42,7 +40,6 @@ namespace UnityEngine
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
         public bool isPlaying { get; private set; }
 
         public void Play()
@@ -50,7 +47,6 @@ namespace UnityEngine
             isPlaying = clip != null;
             if (clip) played.Add(clip.name);
         }
-        public void Stop() => isPlaying = false;
         public void PlayOneShot(AudioClip oneShot, float volumeScale = 1f)
         {
             if (oneShot) played.Add(oneShot.name);
@@ -62,16 +58,11 @@ namespace UnityEngine
         private Dictionary<string, object> parameters = new Dictionary<string, object>();
         /// <summary>Host part: the state last entered by Play or CrossFade.</summary>
         public string currentState { get; private set; }
-        public float speed { get; set; } = 1f;
 
         public void SetTrigger(string name) => parameters[name] = true;
         public void ResetTrigger(string name) => parameters[name] = false;
         public void SetBool(string name, bool value) => parameters[name] = value;
         public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && v is bool b && b;
-        public void SetFloat(string name, float value) => parameters[name] = value;
-        public float GetFloat(string name) => parameters.TryGetValue(name, out object v) && v is float f ? f : 0f;
-        public void SetInteger(string name, int value) => parameters[name] = value;
-        public int GetInteger(string name) => parameters.TryGetValue(name, out object v) && v is int i ? i : 0;
         public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) => currentState = stateName;
         public void CrossFade(string stateName, float transitionDuration, int layer = -1, float normalizedTimeOffset = float.NegativeInfinity) => currentState = stateName;
     }
@@ -111,8 +102,6 @@ namespace UnityEngine
             isPlaying = true;
             Emit(emitOnPlay);
         }
-        public void Stop() => isPlaying = false;
-
         public void Emit(int count)
         {
             for (int i = 0; i < count && particles.Count < maxParticles; i++)
