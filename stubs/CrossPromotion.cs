@@ -15,7 +15,7 @@ namespace Percent
 
         void Awake()
         {
-            instance = this;
+            if (!instance) instance = this;
         }
 
         void Start()
