@@ -48,6 +48,33 @@ public class CameraCloudTests
     }
 
     [Fact]
+    public void CameraZoomsInAndReturns()
+    {
+        var (target, follow) = Rig(true);
+        Camera cam = follow.GetComponentInChildren<Camera>();
+        cam.orthographicSize = 8;
+        follow.CameraZoomIn();
+        Engine.Seconds(0.2f);
+        Assert.InRange(cam.orthographicSize, 7.01f, 7.99f);
+        Engine.Seconds(0.1f);
+        Assert.Equal(7f, cam.orthographicSize, 3);
+        Assert.Equal(3.5f, follow.transform.position.y, 3);
+
+        // Back before the zoom ends: the zoom is killed, not completed.
+        follow.CameraZoomIn();
+        Engine.Frames(3);
+        follow.CameraIdentity();
+        Engine.Seconds(0.15f);
+        Assert.Equal(8f, cam.orthographicSize, 3);
+        Assert.Equal(5f, follow.transform.position.y, 3);
+
+        // Following resumes once the return tween completes.
+        target.position = new Vector3(0, 5, 0);
+        Engine.Frames(1);
+        Assert.Equal(6f, follow.transform.position.y, 3);
+    }
+
+    [Fact]
     public void CloudsDriftLeftAtTheirSpeedsAndWrapAround()
     {
         Engine.Reset();
