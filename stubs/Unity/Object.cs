@@ -56,7 +56,6 @@ namespace UnityEngine
         internal bool template, keep, selfActive = true;
         public string tag = "Untagged";
         public Transform transform { get; }
-        public GameObject gameObject => this;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name)
