@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 /// <summary>
 /// The host's part of the game: registers the scenes, starts one (scene 0 by default, or the one the first
 /// argument names, as pressing Play on it does in the editor) and runs the frames for some seconds (the second
-/// argument, 4 by default). Debug.Log output goes to standard output.
+/// argument, 4 by default), then quits. Debug.Log output goes to standard output.
 /// </summary>
 public static class Program
 {
@@ -22,6 +22,7 @@ public static class Program
             Engine.Seconds(Math.Min(1f, seconds - (second - 1)));
             Report();
         }
+        Engine.Send("OnApplicationQuit");
     }
 
     /// <summary>What a player would see: the character, the buildings and the background.</summary>

@@ -137,9 +137,13 @@ public static class Scenes
         var canvas = Make("Canvas");
         canvas.AddComponent<CanvasScaler>();
         canvas.AddComponent<Percent.View.CanvasScaler>();
-        Add<Text>("PlayLabel", canvas.transform).gameObject.AddComponent<Translator>().wordId = "play";
-
         var ui = Make("UIMainManager", canvas.transform).AddComponent<UIMainManager>();
+        var play = Add<Button>("PlayButton", canvas.transform);
+        play.onClick.AddListener(ui.OnClickPlay);
+        Add<Text>("PlayLabel", play.transform).gameObject.AddComponent<Translator>().wordId = "play";
+        var loadingBlock = Make("LoadingBlock", canvas.transform);
+        loadingBlock.SetActive(false);
+        Engine.Set(ui, "loadingBlock", loadingBlock);
         var store = Add<UIStore>("Store", canvas.transform);
         ui.ui_store = store;
         Engine.Set(store, "diamondText", Add<Text>("Diamonds", store.transform));

@@ -1,15 +1,38 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
+/// <summary>
+/// The lobby's screens: the store, the loading block shown while a purchase is answered, and the play button.
+/// </summary>
 public class UIMainManager : MonoBehaviour
 {
     public static UIMainManager Instance;
 
     public UIStore ui_store;
 
+    [SerializeField]
+    private GameObject loadingBlock;
+
+    /// <summary>
+    /// Build index of the in-game scene.
+    /// </summary>
+    private const int inGameSceneIndex = 2;
+
     void Awake()
     {
         Instance = this;
+    }
+
+    void Start()
+    {
+        IapManager.Instance.loadingBlockOn = () => loadingBlock.SetActive(true);
+        IapManager.Instance.loadingBlockOff = () => loadingBlock.SetActive(false);
+    }
+
+    public void OnClickPlay()
+    {
+        SceneManager.LoadScene(inGameSceneIndex);
     }
 }
 
@@ -20,6 +43,14 @@ public class UIStore : MonoBehaviour
     [SerializeField] private GameObject noAds, doubleCoin, starterPack, knightPack, royalPack, superRoyalPack;
     [SerializeField] private int diamondSmall, diamondMiddle, diamondLarge, diamondLarge2, diamondLarge3;
     [SerializeField] private int starterPackDiamond, knightPackDiamond, royalPackDiamond, superRoyalPackDiamond;
+
+    private void OnEnable()
+    {
+        NoAdsCheck();
+        DoubleCoinCheck();
+        PackCheck();
+        diamondText.text = PlayerInfo.Instance.myData.diamond.ToString();
+    }
 
     public void NoAdsCheck() { noAds.SetActive(!PlayerInfo.Instance.myData.isRemoveADS); }
     public void DoubleCoinCheck() { doubleCoin.SetActive(!PlayerInfo.Instance.myData.isDoubleCoin); }

@@ -1,8 +1,7 @@
-using System.Collections.Generic;
 using AdUnion;
-using Percent.Event;
 using UnityEngine;
 using UnityEngine.Purchasing;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -10,44 +9,41 @@ public class IapTests
 {
     IapManager iap;
     UIStore store;
-    int on, off;
+    GameObject block;
 
-    // Lobby scene: player data, sounds, the IAP manager (ids are its field names less "inapp_") and the store screen.
-    void Scene()
+    // The example from its loader to the lobby (product ids are IapManager's field names less "inapp_"); saved sets
+    // the player's data before the lobby opens.
+    void Scene(System.Action<PlayerData> saved = null)
     {
         Engine.Reset();
         PlayerPrefs.DeleteAll();
-        Engine.Build(() =>
-        {
-            new GameObject("player").AddComponent<PlayerInfo>();
-            var sound = new GameObject("audio");
-            sound.AddComponent<AudioSource>();
-            Engine.Set(sound.AddComponent<AudioManager>(), "clips", new List<AudioClip> { new AudioClip { name = "ui_inapp_buy" } });
-            var go = new GameObject("iap");
-            go.AddComponent<PercentTracker>();
-            iap = go.AddComponent<IapManager>();
-            foreach (var f in typeof(IapManager).GetFields())
-                if (f.Name.StartsWith("inapp_")) f.SetValue(iap, f.Name.Substring(6));
-            store = new GameObject("store").AddComponent<UIStore>();
-            Engine.Set(store, "diamondText", new GameObject("diamonds").AddComponent<Text>());
-            foreach (var n in new[] { "noAds", "doubleCoin", "starterPack", "knightPack", "royalPack", "superRoyalPack" })
-                Engine.Set(store, n, new GameObject(n));
-            Engine.Set(store, "diamondSmall", 100);
-            Engine.Set(store, "starterPackDiamond", 500);
-            new GameObject("main").AddComponent<UIMainManager>().ui_store = store;
-        });
-        iap.loadingBlockOn = () => on++;
-        iap.loadingBlockOff = () => off++;
+        Scenes.Register();
+        Engine.LoadScene(Scenes.Loader);
+        iap = IapManager.Instance;
         Engine.Set(iap, "m_StoreController", null); // static, so left over from an earlier test
-        Engine.Frames(1);
+        saved?.Invoke(PlayerInfo.Instance.myData);
+        Engine.Seconds(1.6f);
+        store = UIMainManager.Instance.ui_store;
+        block = Engine.Get<GameObject>(UIMainManager.Instance, "loadingBlock");
+        AudioSource.played.Clear();
+    }
+
+    [Fact]
+    public void LobbyShowsTheSavedStateAndItsPlayButtonLoadsTheInGameScene()
+    {
+        Scene(data => { data.diamond = 5; data.isRemoveADS = data.isBuyKnightPack = true; });
+        Assert.Equal("5", Engine.Get<Text>(store, "diamondText").text);
+        foreach (var (product, offered) in new[] { ("noAds", false), ("knightPack", false), ("doubleCoin", true), ("starterPack", true) })
+            Assert.Equal(offered, Engine.Get<GameObject>(store, product).activeSelf);
+        Object.FindObjectOfType<Button>().onClick.Invoke();
+        Assert.Equal(Scenes.InGame, SceneManager.GetActiveScene().buildIndex);
+        Assert.Equal(Scenes.InGame, Engine.Get<int>(ADManager.Instance, "currentSceneIndex"));
     }
 
     [Fact]
     public void StoreInitialises()
     {
         Scene();
-        Assert.Null(Engine.Get<IStoreController>(iap, "m_StoreController"));
-        Engine.Frames(1);
         Product[] products = Engine.Get<IStoreController>(iap, "m_StoreController").products.all;
         Assert.Equal(11, products.Length);
         Assert.Contains(products, p => p.definition.id == "no_ads" && p.definition.type == ProductType.NonConsumable);
@@ -62,8 +58,8 @@ public class IapTests
         iap.BuyDiamondSmall();
         Engine.Frames(10);
         Assert.Equal(0, PlayerInfo.Instance.myData.diamond);
-        Assert.Equal((1, 0), (on, off));
-        Assert.Empty(AudioSource.played);
+        Assert.True(block.activeSelf);
+        Assert.DoesNotContain("ui_inapp_buy", AudioSource.played);
         Assert.DoesNotContain(Engine.Logs, l => l.Contains("triggerInAppPurchase"));
     }
 
@@ -71,7 +67,7 @@ public class IapTests
     [InlineData("BuyNoADS", "no_ads", "isRemoveADS", "noAds", 0)]
     [InlineData("BuyCoinDouble", "coin_double", "isDoubleCoin", "doubleCoin", 0)]
     [InlineData("BuyDiamondSmall", "diamond_small", null, null, 100)]
-    [InlineData("BuyStarterPack", "pack_starter", "isBuyStarterPack", "starterPack", 500)]
+    [InlineData("BuyStarterPack", "pack_starter", "isBuyStarterPack", "starterPack", 300)]
     public void PaidPurchaseGivesItsProduct(string buy, string id, string flag, string hidden, int diamonds)
     {
         Scene();
@@ -87,7 +83,7 @@ public class IapTests
         if (hidden != null) Assert.False(Engine.Get<GameObject>(store, hidden).activeSelf);
         Assert.Contains("PercentTracker triggerInAppPurchase " + id, Engine.Logs);
         Assert.Equal(new[] { "ui_inapp_buy" }, AudioSource.played);
-        Assert.Equal((1, 1), (on, off));
+        Assert.False(block.activeSelf);
     }
 
     [Fact]
@@ -101,7 +97,7 @@ public class IapTests
         Assert.True(Engine.Get<GameObject>(store, "noAds").activeSelf);
         Assert.Contains("PURCHASE FAILED", Engine.Logs);
         Assert.Empty(AudioSource.played);
-        Assert.Equal((1, 1), (on, off));
+        Assert.False(block.activeSelf);
     }
 
     [Fact]
@@ -110,8 +106,8 @@ public class IapTests
         Scene();
         iap.MakeAndroidRestore();
         Engine.Seconds(0.9f);
-        Assert.Equal((1, 0), (on, off));
+        Assert.True(block.activeSelf);
         Engine.Seconds(0.2f);
-        Assert.Equal((1, 1), (on, off));
+        Assert.False(block.activeSelf);
     }
 }
