@@ -9,8 +9,14 @@ public class BGMManager : MonoBehaviour
 
     public float masterVolume
     {
-        get { return bgmSource.volume; }
-        set { bgmSource.volume = value; }
+        get
+        {
+            return bgmSource.volume;
+        }
+        set
+        {
+            bgmSource.volume = value;
+        }
     }
 
     private void Awake()

@@ -30,7 +30,11 @@ public class BuildingManager : MonoBehaviour
         if (buildings.Count > 0)
             return;
         StageInfo s = selectStageInfo;
-        System.Action[] hooks = { s.SpawnFirstNormal, s.SpawnFirstSpecial, s.SpawnSecondNormal, s.SpawnSecondSpecial, s.SpawnThirdNormal, s.SpawnThirdSpecial, s.SpawnBoss };
+        System.Action[] hooks =
+        {
+            s.SpawnFirstNormal, s.SpawnFirstSpecial, s.SpawnSecondNormal, s.SpawnSecondSpecial,
+            s.SpawnThirdNormal, s.SpawnThirdSpecial, s.SpawnBoss
+        };
         hooks[spawnIndex++ % hooks.Length]();
     }
 }

@@ -18,14 +18,27 @@ public class CostumeHeadData
 public class CostumeClothesData
 {
     public ECostumeClothes key;
-    public Sprite body, neck, left_arm, left_elbow, left_hand, right_arm, right_elbow, right_hand;
+    public Sprite body;
+    public Sprite neck;
+    public Sprite left_arm;
+    public Sprite left_elbow;
+    public Sprite left_hand;
+    public Sprite right_arm;
+    public Sprite right_elbow;
+    public Sprite right_hand;
 }
 
 [System.Serializable]
 public class CostumePantsData
 {
     public ECostumePants key;
-    public Sprite butt, left_foot, left_leg2, left_leg1, right_foot, right_leg2, right_leg1;
+    public Sprite butt;
+    public Sprite left_foot;
+    public Sprite left_leg2;
+    public Sprite left_leg1;
+    public Sprite right_foot;
+    public Sprite right_leg2;
+    public Sprite right_leg1;
 }
 
 [System.Serializable]
@@ -70,9 +83,28 @@ public class DataManager : MonoBehaviour
         }
     }
 
-    public CostumeHeadData GetCostumeHead(ECostumeHead key) { return costumeHeadList.Find(d => d.key == key); }
-    public CostumeClothesData GetCostumeClothes(ECostumeClothes key) { return costumeClothesList.Find(d => d.key == key); }
-    public CostumePantsData GetCostumePants(ECostumePants key) { return costumePantsList.Find(d => d.key == key); }
-    public CostumeHatData GetCostumeHat(ECostumeHat key) { return costumeHatList.Find(d => d.key == key); }
-    public CostumeShieldData GetCostumeShield(ECostumeShield key) { return costumeShieldList.Find(d => d.key == key); }
+    public CostumeHeadData GetCostumeHead(ECostumeHead key)
+    {
+        return costumeHeadList.Find(d => d.key == key);
+    }
+
+    public CostumeClothesData GetCostumeClothes(ECostumeClothes key)
+    {
+        return costumeClothesList.Find(d => d.key == key);
+    }
+
+    public CostumePantsData GetCostumePants(ECostumePants key)
+    {
+        return costumePantsList.Find(d => d.key == key);
+    }
+
+    public CostumeHatData GetCostumeHat(ECostumeHat key)
+    {
+        return costumeHatList.Find(d => d.key == key);
+    }
+
+    public CostumeShieldData GetCostumeShield(ECostumeShield key)
+    {
+        return costumeShieldList.Find(d => d.key == key);
+    }
 }

@@ -8,7 +8,9 @@ public class Floor : MonoBehaviour
     [SerializeField]
     private int hp = 1;
     [HideInInspector]
-    public BigInteger maxHp, nowHp;
+    public BigInteger maxHp;
+    [HideInInspector]
+    public BigInteger nowHp;
     [HideInInspector]
     public SpriteRenderer[] spriteRenderer;
     [HideInInspector]

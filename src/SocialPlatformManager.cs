@@ -85,7 +85,8 @@ public class SocialPlatformManager : MonoBehaviour {
     
     public void LeaderBoardReport(float score, int demical=0)
     {
-        ReportLeaderBoardScore(BEST_SCORE_LEADER_BOARD, (long)System.Math.Round(score * System.Math.Pow(10, demical)));
+        long scaled = (long)System.Math.Round(score * System.Math.Pow(10, demical));
+        ReportLeaderBoardScore(BEST_SCORE_LEADER_BOARD, scaled);
     }
     public void LeaderBoardReport(int score, int demical = 0)
     {

@@ -3,7 +3,8 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>
-/// The lobby's screens: the store, the loading block shown while a purchase is answered, and the play button.
+/// The lobby's screens: the store, the loading block shown while a purchase is answered, and the
+/// play button.
 /// </summary>
 public class UIMainManager : MonoBehaviour
 {
@@ -36,13 +37,43 @@ public class UIMainManager : MonoBehaviour
     }
 }
 
-// The lobby's store screen: gives each product bought and hides those that can be bought only once.
+/// <summary>
+/// The lobby's store screen: gives each product bought and hides those that can be bought only once.
+/// </summary>
 public class UIStore : MonoBehaviour
 {
-    [SerializeField] private Text diamondText;
-    [SerializeField] private GameObject noAds, doubleCoin, starterPack, knightPack, royalPack, superRoyalPack;
-    [SerializeField] private int diamondSmall, diamondMiddle, diamondLarge, diamondLarge2, diamondLarge3;
-    [SerializeField] private int starterPackDiamond, knightPackDiamond, royalPackDiamond, superRoyalPackDiamond;
+    [SerializeField]
+    private Text diamondText;
+    [SerializeField]
+    private GameObject noAds;
+    [SerializeField]
+    private GameObject doubleCoin;
+    [SerializeField]
+    private GameObject starterPack;
+    [SerializeField]
+    private GameObject knightPack;
+    [SerializeField]
+    private GameObject royalPack;
+    [SerializeField]
+    private GameObject superRoyalPack;
+    [SerializeField]
+    private int diamondSmall;
+    [SerializeField]
+    private int diamondMiddle;
+    [SerializeField]
+    private int diamondLarge;
+    [SerializeField]
+    private int diamondLarge2;
+    [SerializeField]
+    private int diamondLarge3;
+    [SerializeField]
+    private int starterPackDiamond;
+    [SerializeField]
+    private int knightPackDiamond;
+    [SerializeField]
+    private int royalPackDiamond;
+    [SerializeField]
+    private int superRoyalPackDiamond;
 
     private void OnEnable()
     {
@@ -52,19 +83,64 @@ public class UIStore : MonoBehaviour
         diamondText.text = PlayerInfo.Instance.myData.diamond.ToString();
     }
 
-    public void NoAdsCheck() { noAds.SetActive(!PlayerInfo.Instance.myData.isRemoveADS); }
-    public void DoubleCoinCheck() { doubleCoin.SetActive(!PlayerInfo.Instance.myData.isDoubleCoin); }
+    public void NoAdsCheck()
+    {
+        noAds.SetActive(!PlayerInfo.Instance.myData.isRemoveADS);
+    }
 
-    public void BuyDiamondSmallSuccess() { AddDiamond(diamondSmall); }
-    public void BuyDiamondMiddleSuccess() { AddDiamond(diamondMiddle); }
-    public void BuyDiamondLargeSuccess() { AddDiamond(diamondLarge); }
-    public void BuyDiamondLargeSuccess2() { AddDiamond(diamondLarge2); }
-    public void BuyDiamondLargeSuccess3() { AddDiamond(diamondLarge3); }
+    public void DoubleCoinCheck()
+    {
+        doubleCoin.SetActive(!PlayerInfo.Instance.myData.isDoubleCoin);
+    }
 
-    public void BuyStarterPackSuccess() { PlayerInfo.Instance.myData.isBuyStarterPack = true; AddDiamond(starterPackDiamond); }
-    public void BuyKnightPackSuccess() { PlayerInfo.Instance.myData.isBuyKnightPack = true; AddDiamond(knightPackDiamond); }
-    public void BuyRoyalPackSuccess() { PlayerInfo.Instance.myData.isBuyRoyalPack = true; AddDiamond(royalPackDiamond); }
-    public void BuySuperRoyalPackSuccess() { PlayerInfo.Instance.myData.isBuySuperRoyalPack = true; AddDiamond(superRoyalPackDiamond); }
+    public void BuyDiamondSmallSuccess()
+    {
+        AddDiamond(diamondSmall);
+    }
+
+    public void BuyDiamondMiddleSuccess()
+    {
+        AddDiamond(diamondMiddle);
+    }
+
+    public void BuyDiamondLargeSuccess()
+    {
+        AddDiamond(diamondLarge);
+    }
+
+    public void BuyDiamondLargeSuccess2()
+    {
+        AddDiamond(diamondLarge2);
+    }
+
+    public void BuyDiamondLargeSuccess3()
+    {
+        AddDiamond(diamondLarge3);
+    }
+
+    public void BuyStarterPackSuccess()
+    {
+        PlayerInfo.Instance.myData.isBuyStarterPack = true;
+        AddDiamond(starterPackDiamond);
+    }
+
+    public void BuyKnightPackSuccess()
+    {
+        PlayerInfo.Instance.myData.isBuyKnightPack = true;
+        AddDiamond(knightPackDiamond);
+    }
+
+    public void BuyRoyalPackSuccess()
+    {
+        PlayerInfo.Instance.myData.isBuyRoyalPack = true;
+        AddDiamond(royalPackDiamond);
+    }
+
+    public void BuySuperRoyalPackSuccess()
+    {
+        PlayerInfo.Instance.myData.isBuySuperRoyalPack = true;
+        AddDiamond(superRoyalPackDiamond);
+    }
 
     public void PackCheck()
     {

@@ -21,7 +21,8 @@ namespace Percent.Tween
             onTweenStart();
         }
 
-        // Each frame moves the progress on and calls onTween; at the end of the duration (progress 1) onTweenEnd.
+        // Each frame moves the progress on and calls onTween; at the end of the duration (progress 1)
+        // onTweenEnd.
         void Update()
         {
             if (!playing) return;
