@@ -55,13 +55,7 @@ public class AdsTests
         Banner(true);
         Engine.LoadScene(0);
         Banner(false);
-    }
-
-    [Fact]
-    public void InterstitialIsShown()
-    {
-        Engine.Reset();
-        Ads().ShowInterstitialAd();
+        ads.ShowInterstitialAd();
         Assert.Equal(1, IronSource.Agent.interstitialsShown);
     }
 
@@ -98,6 +92,8 @@ public class AdsTests
         Assert.Equal(new[] { (S.BEST_SCORE_LEADER_BOARD, 120L), (S.BEST_SCORE_LEADER_BOARD, 1234L), (S.BEST_SCORE_LEADER_BOARD, 70L) }, Social.scores);
         Engine.Frames(1);
         Assert.Equal(3, Logged("Leaderboard Report Success"));
+        social.ShowLeaderBoard();
+        Assert.Equal("leaderboard", Social.shownUI);
     }
 
     [Fact]
@@ -123,17 +119,8 @@ public class AdsTests
         Assert.All(Social.progress, p => Assert.Equal(100, p.progress));
         Engine.Frames(1);
         Assert.Equal(5, Logged("HandleAchieVEmentReported Success"));
-    }
-
-    [Fact]
-    public void OpensTheAchievementsAndLeaderboardScreens()
-    {
-        Engine.Reset();
-        S social = SignedIn();
         social.ShowAchievements();
         Assert.Equal("achievements", Social.shownUI);
-        social.ShowLeaderBoard();
-        Assert.Equal("leaderboard", Social.shownUI);
     }
 
     [Fact]

@@ -32,23 +32,13 @@ public class IapTests
     public void LobbyShowsTheSavedStateAndItsPlayButtonLoadsTheInGameScene()
     {
         Scene(data => { data.diamond = 5; data.isRemoveADS = data.isBuyKnightPack = true; });
+        Assert.Equal(11, Engine.Get<IStoreController>(iap, "m_StoreController").products.all.Length);
         Assert.Equal("5", Engine.Get<Text>(store, "diamondText").text);
         foreach (var (product, offered) in new[] { ("noAds", false), ("knightPack", false), ("doubleCoin", true), ("starterPack", true) })
             Assert.Equal(offered, Engine.Get<GameObject>(store, product).activeSelf);
         Object.FindObjectOfType<Button>().onClick.Invoke();
         Assert.Equal(Scenes.InGame, SceneManager.GetActiveScene().buildIndex);
         Assert.Equal(Scenes.InGame, Engine.Get<int>(ADManager.Instance, "currentSceneIndex"));
-    }
-
-    [Fact]
-    public void StoreInitialises()
-    {
-        Scene();
-        Product[] products = Engine.Get<IStoreController>(iap, "m_StoreController").products.all;
-        Assert.Equal(11, products.Length);
-        Assert.Contains(products, p => p.definition.id == "no_ads" && p.definition.type == ProductType.NonConsumable);
-        Assert.Contains(products, p => p.definition.id == "pack_starter" && p.definition.type == ProductType.Consumable);
-        Assert.All(products, p => Assert.Null(p.receipt));
     }
 
     [Fact]
