@@ -306,6 +306,7 @@ namespace UnityEngine
             if (o.destroyed) return;
             if (o is GameObject go)
             {
+                Physics2D.Leave(go);
                 go.transform.children.ToList().ForEach(t => DestroyNow(t.gameObject));
                 go.components.ToList().ForEach(DestroyNow);
                 go.destroyed = true;

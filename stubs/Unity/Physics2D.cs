@@ -1,5 +1,7 @@
 // Stand-in for Unity's 2D physics (UnityEngine): bodies fall and move by their velocity; colliders are boxes in
-// world space that report the start of an overlap. No contact response.
+// world space that report the start of an overlap, and a trigger's overlap its end too (also when a collider is
+// disabled or destroyed). The only contact response: a dynamic body meeting a solid collider without a body (a
+// ground) is moved back out along y and stops there.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -72,6 +74,7 @@ namespace UnityEngine
                     Collider2D a = colliders[i], b = colliders[j];
                     Rigidbody2D ra = a.attachedRigidbody, rb = b.attachedRigidbody;
                     if (ra == rb || !a.isActiveAndEnabled || !b.isActiveAndEnabled || !Overlap(a, b)) continue;
+                    if (!a.isTrigger && !b.isTrigger && (ra == null || rb == null)) Rest(ra ?? rb, ra == null ? b : a, ra == null ? a : b);
                     now.Add((a, b));
                     if (touching.Contains((a, b))) continue;
                     if (a.isTrigger || b.isTrigger)
@@ -85,8 +88,28 @@ namespace UnityEngine
                         Notify(b, "OnCollisionEnter2D", new Collision2D { collider = a, otherCollider = b });
                     }
                 }
-            touching.Clear();
+            touching.Except(now).ToList().ForEach(End);
             touching.UnionWith(now);
+        }
+
+        private static void Rest(Rigidbody2D body, Collider2D solid, Collider2D ground)
+        {
+            if (body.isKinematic) return;
+            var (smin, smax) = solid.Box();
+            var (gmin, gmax) = ground.Box();
+            body.transform.position += new Vector3(0, smin.y + smax.y > gmin.y + gmax.y ? gmax.y - smin.y : gmin.y - smax.y, 0);
+            body.velocity = new Vector2(body.velocity.x, 0);
+        }
+
+        /// <summary>Ends the overlaps of go's colliders, as destroying go does.</summary>
+        internal static void Leave(GameObject go) => touching.Where(p => p.Item1.gameObject == go || p.Item2.gameObject == go).ToList().ForEach(End);
+
+        private static void End((Collider2D a, Collider2D b) pair)
+        {
+            touching.Remove(pair);
+            if (!pair.a.isTrigger && !pair.b.isTrigger) return;
+            Notify(pair.a, "OnTriggerExit2D", pair.b);
+            Notify(pair.b, "OnTriggerExit2D", pair.a);
         }
 
         private static bool Overlap(Collider2D a, Collider2D b)
