@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// A falling building of floors: hits break its lowest floor first, and it bounces back up off the
-/// player.
+/// A falling building of floors: hits break its lowest floor first, it bounces back up off the
+/// player and lands on the ground.
 /// </summary>
 public class Building : MonoBehaviour
 {
@@ -75,14 +75,32 @@ public class Building : MonoBehaviour
 
     private void OnCollisionEnter2D(Collision2D col)
     {
-        if (floorList.Count > 0)
-            floorList[0].breakEffect.OnGroundSound();
         Character character = col.gameObject.GetComponent<Character>();
         if (character == null)
+        {
+            // Landed on the ground, or on anything but the player.
+            if (floorList.Count > 0)
+                floorList[0].breakEffect.OnGroundSound();
             return;
+        }
         if (character.isShield)
             character.DownBounce();
         rigidbody2D.velocity = Vector2.up * bouncePower;
         AfterBounce();
+    }
+
+    // While the standing player's trigger is inside the building, it cannot jump.
+    private void OnTriggerEnter2D(Collider2D col)
+    {
+        Character character = col.GetComponent<Character>();
+        if (character != null)
+            character.isCrossBuilding = true;
+    }
+
+    private void OnTriggerExit2D(Collider2D col)
+    {
+        Character character = col.GetComponent<Character>();
+        if (character != null)
+            character.isCrossBuilding = false;
     }
 }

@@ -199,11 +199,11 @@ public class BuildingsTests
     }
 
     [Fact]
-    public void LandingOnThePlayerSoundsBouncesUpAndLendsItsGravityForTheTimeTheMeetingSpeedGives()
+    public void MeetingThePlayerBouncesUpSilentlyAndLendsItsGravityForTheTimeTheMeetingSpeedGives()
     {
         var (c, b) = Landing(false);
         Engine.Seconds(0.3f);
-        Assert.Equal(new[] { "building_down" }, Played);
+        Assert.Empty(Played); // its landing sound is for the ground
         Assert.True(b.rigidbody2D.velocity.y > 0);
         Assert.Equal(2f, c.rigidbody2D.gravityScale);
         Engine.Seconds(0.26f);
