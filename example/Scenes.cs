@@ -181,17 +181,26 @@ public static class Scenes
         var follow = rig.AddComponent<CameraFollow>();
         follow.isFixedUpdate = true;
 
+        // The ground, its top a little under the standing player's feet (y -3.9), so that a falling player still
+        // passes the floor line and lands.
+        var ground = Add<BoxCollider2D>("Ground");
+        ground.transform.position = new Vector3(0, -4.6f, 0);
+        ground.size = new Vector2(20, 1);
         var player = Character(Make("Player"));
+        player.transform.position = new Vector3(0, -2.9f, 0);
         follow.targetTrans = player.transform;
         var body = player.AddComponent<Rigidbody2D>();
         body.mass = 100;
         player.AddComponent<BoxCollider2D>().size = new Vector2(1, 2);
-        Add<Animator>("Animator", player.transform);
+        var animator = Add<Animator>("Animator", player.transform);
         Engine.Set(player.AddComponent<Character>(), "jumpParticleSrc", Effect("JumpParticle"));
         player.AddComponent<PlayerController>().jumpMaxGauge = 10;
-        var attack = player.AddComponent<HeroAttackSync>();
+        var attack = animator.gameObject.AddComponent<HeroAttackSync>();
         foreach (string field in new[] { "attack01Src", "attack02Src", "attack03Src", "attack04Src", "dragonEffect" })
-            Engine.Set(attack, field, Effect(field));
+            Engine.Set(attack, field, Effect(field, 1));
+        var effects = animator.gameObject.AddComponent<EffectController>();
+        foreach (string field in new[] { "idleAttackEffectObj", "attack01EffectObj", "attack02EffectObj", "attack03EffectObj" })
+            Engine.Set(effects, field, Effect(field, 1));
 
         var game = Add<GameManager>("GameManager");
         Engine.Set(game, "diamondParticle", Add<ParticleSystem>("DiamondParticle", game.transform));
@@ -199,7 +208,9 @@ public static class Scenes
 
         var ui = Add<UIGameManager>("UIGameManager");
         Engine.Set(ui, "hearts", Enumerable.Range(1, 3).Select(i => Make("Heart" + i, ui.transform)).ToArray());
-        Engine.Set(ui, "bloodScreen", Add<CanvasGroup>("BloodScreen", ui.transform));
+        var blood = Add<CanvasGroup>("BloodScreen", ui.transform);
+        blood.alpha = 0;
+        Engine.Set(ui, "bloodScreen", blood);
         Engine.Set(ui, "diamondText", Add<Text>("Diamonds", ui.transform));
         ui.jumpSlideCustomButton = Add<JumpSlideCustomButton>("JumpSlideButton", ui.transform);
         Engine.Set(ui.jumpSlideCustomButton, "fillImage", Add<Image>("Fill", ui.jumpSlideCustomButton.transform));
@@ -220,10 +231,18 @@ public static class Scenes
         Forest();
     }
 
-    private static GameObject Effect(string name)
+    /// <summary>An effect template; an attack's has a hit area that deals damage to buildings.</summary>
+    private static GameObject Effect(string name, int damage = 0)
     {
         var effect = Engine.Template(name);
         effect.AddComponent<SpriteRenderer>();
+        if (damage == 0) return effect;
+        var area = effect.AddComponent<BoxCollider2D>();
+        area.isTrigger = true;
+        area.size = new Vector2(3, 3);
+        var hit = effect.AddComponent<AttackHit>();
+        Engine.Set(hit, "damage", damage);
+        Engine.Set(hit, "lifetime", 0.5f);
         return effect;
     }
 

@@ -158,27 +158,12 @@ public class BuildingsTests
     }
 
     [Fact]
-    public void HitsBreakTheLowestFloorFirstAndTheBuildingGoesWithItsLastFloor()
+    public void HitsBreakTheLowestFloorFirstWhateverItsPlaceAmongTheChildren()
     {
         Building b = null;
-        Run(() =>
-        {
-            Stage(typeof(StageDesertInfo));
-            AddFloor((b = Block(typeof(WoodEffect2), 2, 0, 5)).gameObject, typeof(CactusEffect), 2, -1);
-        });
-        Floor low = b.floorList[0], high = b.floorList[1];
-        Assert.Equal(4f, low.transform.position.y);
+        Run(() => AddFloor((b = Block(typeof(FloorBreakEffect), 1, 0, 5)).gameObject, typeof(FloorBreakEffect), 1, -1));
         b.Hit(1);
-        Assert.Equal(new[] { "forest_mushroom_hit" }, Played);
-        b.Hit(1);
-        Assert.Equal(new[] { "forest_mushroom_hit", "forest_mushroom_hit", "slime_break" }, Played);
-        Assert.Equal(new[] { high }, b.floorList);
-        Engine.Frames(1);
-        Assert.False(low);
-        Assert.True(b);
-        b.Hit(2);
-        Engine.Frames(1);
-        Assert.False(b);
+        Assert.Equal(5f, b.floorList.Single().transform.position.y);
     }
 
     // The player, at y 5, meets a building of gravity 2 while moving up at 20.

@@ -14,14 +14,41 @@ public class ExampleTests
     }
 
     [Fact]
-    public void InGameSceneDropsTheCharacterOntoTheFloorLineAndSpawnsTheStagesFirstBuilding()
+    public void TheFirstBuildingLandsOverThePlayerAttacksBreakItFloorByFloorAndTheNextFollows()
     {
         Character character = InGame();
         Assert.Equal(-2.9f, character.transform.position.y, 3);
         Assert.Equal(StageForestInfo.Instance.bgColor, Camera.main.backgroundColor);
-        Building first = Object.FindObjectsOfType<Building>().Single();
-        Assert.Equal("WoodBuilding(Clone)", first.name);
+        Building building = Object.FindObjectsOfType<Building>().Single();
+        Assert.Equal("WoodBuilding(Clone)", building.name);
+        Engine.Seconds(4f); // landed on the ground
+        Assert.Equal(-4.1f, building.transform.position.y, 3);
+        Assert.Equal((0f, "building_down"), (building.rigidbody2D.velocity.y, AudioSource.played.Single()));
+        character.Jump(); // refused inside the building
+        Assert.Equal((false, Vector2.zero), (character.isJump, character.rigidbody2D.velocity));
+        var hero = character.GetComponentInChildren<HeroAttackSync>();
+        var wood = Engine.Live().Single(g => g.name == "woodParticle").GetComponent<ParticleSystem>();
+        foreach (Floor floor in building.floorList.ToList())
+        {
+            AudioSource.played.Clear();
+            Vector3 at = floor.transform.position;
+            character.Attack();
+            hero.AttackEffect01();
+            Engine.Frames(1);
+            Assert.Matches("^player_weapon[12] wood_hit[123] wood_break1$", string.Join(" ", AudioSource.played));
+            Assert.True(!floor && wood.particleCount > 0 && wood.transform.position == at);
+        }
+        Assert.False(building || character.isCrossBuilding);
+        Engine.Seconds(0.5f); // the effects' lifetime
+        Assert.Equal("Mushroom(Clone)", Object.FindObjectsOfType<Building>().Single().name);
+        Assert.DoesNotContain(Engine.Live(), g => g.name.StartsWith("attack"));
         Assert.DoesNotContain(Engine.Logs, log => log.Contains("Exception"));
+        var effects = hero.GetComponent<EffectController>();
+        effects.IdleAttackEffect();
+        effects.Attack01Effect();
+        effects.Attack02Effect();
+        effects.Attack03Effect();
+        Assert.Equal(4, Engine.Live().Count(g => g.name.EndsWith("EffectObj(Clone)") && !g.transform.parent && g.transform.position == effects.transform.position));
     }
 
     [Fact]
@@ -46,26 +73,5 @@ public class ExampleTests
         var sprite = new Sprite();
         head.GetComponent<CostumePart>().SetCostume(sprite);
         Assert.Same(sprite, head.GetComponent<SpriteRenderer>().sprite);
-    }
-
-    [Fact]
-    public void EffectControllerSpawnsItsEffectsWhereItStands()
-    {
-        Engine.Reset();
-        EffectController effects = null;
-        string[] fields = { "idleAttackEffectObj", "attack01EffectObj", "attack02EffectObj", "attack03EffectObj" };
-        Engine.Build(() =>
-        {
-            effects = new GameObject("effects").AddComponent<EffectController>();
-            effects.transform.position = new Vector3(1, 2, 0);
-            foreach (string field in fields) Engine.Set(effects, field, Engine.Template(field));
-        });
-        effects.IdleAttackEffect();
-        effects.Attack01Effect();
-        effects.Attack02Effect();
-        effects.Attack03Effect();
-        Transform[] spawned = Object.FindObjectsOfType<Transform>().Where(t => t.name.EndsWith("(Clone)")).ToArray();
-        Assert.Equal(fields.Select(f => f + "(Clone)"), spawned.Select(t => t.name));
-        Assert.All(spawned, t => Assert.True(t.parent == null && t.position == effects.transform.position));
     }
 }

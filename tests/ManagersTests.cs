@@ -76,9 +76,6 @@ public class ManagersTests
         c.Jump();
         Assert.Equal((1f, true), (fill.fillAmount, slide.interactable));
         Engine.Seconds(1.5f);
-        c.isCrossBuilding = true; // no jump inside a building
-        c.Jump();
-        Assert.Equal((false, "Idle", 2), (c.isJump, c.GetComponentInChildren<Animator>().currentState, PlayerController.Instance.jumpGauge));
         Assert.Equal(4, Played.Count);
     }
 
