@@ -24,12 +24,12 @@ public class ExampleTests
         Engine.Seconds(4f); // landed on the ground
         Assert.Equal(-4.1f, building.transform.position.y, 3);
         Assert.Equal((0f, "building_down"), (building.rigidbody2D.velocity.y, AudioSource.played.Single()));
-        character.Jump(); // refused inside the building
-        Assert.Equal((false, Vector2.zero), (character.isJump, character.rigidbody2D.velocity));
         var hero = character.GetComponentInChildren<HeroAttackSync>();
         var wood = Engine.Live().Single(g => g.name == "woodParticle").GetComponent<ParticleSystem>();
         foreach (Floor floor in building.floorList.ToList())
         {
+            character.Jump(); // refused inside the building
+            Assert.Equal((false, Vector2.zero), (character.isJump, character.rigidbody2D.velocity));
             AudioSource.played.Clear();
             Vector3 at = floor.transform.position;
             character.Attack();
@@ -37,9 +37,9 @@ public class ExampleTests
             Engine.Frames(1);
             Assert.Matches("^player_weapon[12] wood_hit[123] wood_break1$", string.Join(" ", AudioSource.played));
             Assert.True(!floor && wood.particleCount > 0 && wood.transform.position == at);
+            Engine.Seconds(0.5f); // the effect's lifetime
         }
         Assert.False(building || character.isCrossBuilding);
-        Engine.Seconds(0.5f); // the effects' lifetime
         Assert.Equal("Mushroom(Clone)", Object.FindObjectsOfType<Building>().Single().name);
         Assert.DoesNotContain(Engine.Live(), g => g.name.StartsWith("attack"));
         Assert.DoesNotContain(Engine.Logs, log => log.Contains("Exception"));
