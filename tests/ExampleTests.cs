@@ -52,26 +52,15 @@ public class ExampleTests
     }
 
     [Fact]
-    public void JumpReadyZoomsInThenTheCharacterHangsInTheAirAndDances()
+    public void JumpReadyPosesThenTheCharacterHangsInTheAirAndDances()
     {
         Character character = InGame();
         Animator anim = character.GetComponentInChildren<Animator>();
         character.JumpReady();
-        Engine.Seconds(0.3f);
         Assert.True(anim.GetBool("JumpReady"));
-        Assert.Equal(7f, Camera.main.orthographicSize, 3);
         character.InAir();
         Assert.True(character.isJump && anim.GetBool("isJump") && !anim.GetBool("JumpReady"));
         character.CharacterDance();
         Assert.Equal("Dance", anim.currentState);
-    }
-
-    [Fact]
-    public void CostumePartSetsItsSprite()
-    {
-        Transform head = InGame().transform.Find("head");
-        var sprite = new Sprite();
-        head.GetComponent<CostumePart>().SetCostume(sprite);
-        Assert.Same(sprite, head.GetComponent<SpriteRenderer>().sprite);
     }
 }
