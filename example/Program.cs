@@ -6,7 +6,8 @@ using UnityEngine.SceneManagement;
 /// <summary>
 /// The host's part of the game: registers the scenes, starts one (scene 0 by default, or the one the first
 /// argument names, as pressing Play on it does in the editor) and runs the frames for some seconds (the second
-/// argument, 4 by default). Debug.Log output goes to standard output.
+/// argument, 4 by default), the in-game scene on the stage the third names (forest by default; sky, desert, deepsea,
+/// steampunk). Debug.Log output goes to standard output.
 /// </summary>
 public static class Program
 {
@@ -14,7 +15,7 @@ public static class Program
     {
         int scene = args.Length > 0 ? int.Parse(args[0]) : Scenes.Loader;
         float seconds = args.Length > 1 ? float.Parse(args[1], CultureInfo.InvariantCulture) : 4f;
-        Scenes.Register();
+        Scenes.Register(args.Length > 2 ? args[2] : "forest");
         SceneManager.sceneLoaded += (loaded, mode) => Console.WriteLine($"[{Time.time:F2}s] scene {loaded.buildIndex} loaded");
         Engine.LoadScene(scene);
         for (int second = 1; second <= Math.Ceiling(seconds); second++)

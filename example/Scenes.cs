@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Percent;
 using UnityEngine;
 using UnityEngine.UI;
@@ -20,8 +21,12 @@ public static class Scenes
         "fireworks_bomb1", "fireworks_bomb2", "fireworks_bomb3", "fireworks_bomb4", "ui_inapp_buy",
     };
 
-    public static void Register()
+    private static string stage;
+
+    /// <summary>Registers the scenes; the in-game scene holds the named stage active.</summary>
+    public static void Register(string stage = "forest")
     {
+        Scenes.stage = stage;
         Engine.AddScene(Loader, BuildLoader);
         Engine.AddScene(Lobby, BuildLobby);
         Engine.AddScene(InGame, BuildInGame);
@@ -40,8 +45,19 @@ public static class Scenes
 
     private static void BuildLoader()
     {
+        Add<Deleter>("Deleter"); // its flags off: it clears nothing
         Make("Go").AddComponent<Go>();
         Managers();
+        // The cross-promotion's canvas: a background for each promotion type; the load keeps the one it brings.
+        var canvas = Make("Canvas", UnityEngine.Object.FindObjectOfType<CrossPromotion>().transform);
+        foreach (PromotionType type in Keys<PromotionType>())
+        {
+            var background = Add<RawImage>("Background" + type, canvas.transform);
+            var fade = background.gameObject.AddComponent<Percent.Tween.ColorTween>();
+            fade.fromColor = Color.clear;
+            fade.toColor = new Color(0, 0, 0, 0.7f);
+            background.gameObject.AddComponent<Percent.View.BackgroundView>().type = type;
+        }
     }
 
     /// <summary>
@@ -150,6 +166,11 @@ public static class Scenes
         for (int i = 0; i < fields.Length; i++) Engine.Set(store, fields[i], amounts[i]);
 
         Character(Make("Character"));
+
+        var fireworks = Add<ParticleSystem>("Fireworks");
+        var main = fireworks.main;
+        main.startLifetime = 0.6f; // under the shortest launch interval, 0.7 s: one rocket at a time
+        fireworks.gameObject.AddComponent<ParticleCollisionTest>();
     }
 
     /// <summary>The character's body parts in their costume, and its weapon.</summary>
@@ -166,6 +187,9 @@ public static class Scenes
         var weapon = Engine.Template("Weapon");
         weapon.AddComponent<WeaponBase>();
         weapon.AddComponent<SpriteRenderer>().sprite = Art("weapon");
+        var ghost = weapon.AddComponent<GhostSprites>();
+        ghost.isEnable = true;
+        Engine.Set(weapon.AddComponent<AxeGhostTemp>(), "ghostSprite", ghost);
         Engine.Set(body.AddComponent<CharacterWeapon>(), "weaponObjSrc", weapon);
         return body;
     }
@@ -217,7 +241,12 @@ public static class Scenes
             myTrans = Make("Cloud" + i, clouds.transform).transform,
         }).ToArray();
 
-        Forest();
+        Stages();
+        var panel = Make("TutorialComplete", ui.transform);
+        var tutorial = panel.AddComponent<TutorialIngameComplete>();
+        Engine.Set(tutorial, "canvasGroup", panel.AddComponent<CanvasGroup>());
+        Engine.Set(tutorial, "contentTrans", Make("Content", panel.transform).transform);
+        panel.SetActive(false); // until the tutorial's end shows it
     }
 
     private static GameObject Effect(string name)
@@ -227,39 +256,131 @@ public static class Scenes
         return effect;
     }
 
-    /// <summary>The forest stage with its particle systems and building templates.</summary>
-    private static void Forest()
+    private static readonly Type F = typeof(FloorBreakEffect);
+
+    /// <summary>
+    /// The five stages, by the name the start command takes: background, boss, and the floors' effects for the
+    /// building fields in their order: three normal buildings of one kind (3, 4 and 5 floors), three specials of
+    /// two kinds (a floor of each), the boss (one floor). A bare FloorBreakEffect where src/ has no class for it.
+    /// </summary>
+    private static readonly (string name, Type type, Color bg, Type boss, Type[] effects)[] stages =
     {
-        var stage = Add<StageForestInfo>("StageForest");
-        stage.bgColor = new Color(0.55f, 0.8f, 0.95f);
-        foreach (string field in new[] { "woodParticle", "woodParticle2", "woodParticle3", "mushroomParticle", "ironMushroomParticle",
-            "slimeBigParticle", "slimeSmallParticle", "flowerParticle", "flowerBigParticle", "flowerBossParticle", "vineLeafEffectParticle" })
-            Engine.Set(stage, field, Add<ParticleSystem>(field, stage.transform));
-        Engine.Set(stage, "woodBuildingSrc", Building<WoodEffect>("WoodBuilding", 3));
-        Engine.Set(stage, "wood2BuildingSrc", Building<WoodEffect2>("Wood2Building", 4));
-        Engine.Set(stage, "wood3BuildingSrc", Building<WoodEffect3>("Wood3Building", 5));
-        Engine.Set(stage, "mushroomSrc", Building<FloorBreakEffect>("Mushroom", 1));
-        Engine.Set(stage, "slimeSrc", Building<FloorBreakEffect>("Slime", 2));
-        Engine.Set(stage, "flowerSrc", Building<FloorBreakEffect>("Flower", 2));
-        Engine.Set(stage, "bossRoseSrc", Building<FloorBreakEffect>("BossRose", 6));
+        ("forest", typeof(StageForestInfo), new Color(0.55f, 0.8f, 0.95f), typeof(Building),
+            new[] { typeof(WoodEffect), typeof(WoodEffect2), typeof(WoodEffect3), F, F, F, F, F, F, F }),
+        ("sky", typeof(StageSkyInfo), new Color(0.45f, 0.7f, 1f), typeof(BuildingBossEagle),
+            new[] { typeof(CloudEffect), typeof(Cloud2Effect), typeof(Cloud3Effect), typeof(BirdEffect), typeof(Bird2Effect),
+                typeof(WingSlimeEffect), typeof(WingSlime2Effect), typeof(RocketEffect), typeof(Rocket2Effect), typeof(EagleEffect) }),
+        ("desert", typeof(StageDesertInfo), new Color(0.95f, 0.8f, 0.5f), typeof(BuildingBossSphinx),
+            new[] { typeof(CactusEffect), typeof(Cactus2Effect), typeof(Cactus3Effect), typeof(AmmoniteEffect), typeof(Ammonite2Effect),
+                typeof(CobraEffect), typeof(Cobra2Effect), typeof(ScorpionEffect), typeof(Scorpion2Effect), typeof(SphinxEffect) }),
+        ("deepsea", typeof(StageDeepSeatInfo), new Color(0.05f, 0.2f, 0.45f), typeof(BuildingBossSubmarine),
+            new[] { typeof(FishEffect), typeof(Fish2Effect), typeof(Fish3Effect), typeof(FuguEffect), typeof(Fugu2Effect),
+                typeof(SquidEffect), typeof(Squid2Effect), typeof(WhaleEffect), typeof(Whale2Effect), typeof(SubmarineEffect) }),
+        ("steampunk", typeof(StageSteamPunkInfo), new Color(0.5f, 0.4f, 0.3f), typeof(BuildingBossTrain),
+            new[] { typeof(Gear1Effect), typeof(Gear2Effect), typeof(Gear3Effect), typeof(Clock1Effect), typeof(Clock2Effect),
+                typeof(Car1Effect), typeof(Car2Effect), typeof(AirShip1Effect), typeof(AirShip2Effect), typeof(TrainEffect) }),
+    };
+
+    /// <summary>
+    /// Each stage with a particle system for each of its particle fields and a template for each building field;
+    /// only the chosen stage's object is active, as one is in the editor.
+    /// </summary>
+    private static void Stages()
+    {
+        foreach (var (name, type, bg, boss, effects) in stages)
+        {
+            var info = (StageInfo)Make(type.Name.Replace("Info", "")).AddComponent(type);
+            info.gameObject.SetActive(name == stage);
+            info.bgColor = bg;
+            FieldInfo[] fields = type.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+            foreach (FieldInfo f in fields.Where(f => f.FieldType == typeof(ParticleSystem)))
+                f.SetValue(info, Add<ParticleSystem>(f.Name, info.transform));
+            FieldInfo[] buildings = fields.Where(f => f.FieldType == typeof(GameObject)).ToArray();
+            for (int i = 0; i < buildings.Length; i++)
+            {
+                string template = char.ToUpper(buildings[i].Name[0]) + buildings[i].Name[1..^3];
+                Type[] floors = i < 3 ? Enumerable.Repeat(effects[i], i + 3).ToArray() : i < 6 ? effects[(2 * i - 3)..(2 * i - 1)] : new[] { effects[9] };
+                GameObject building = Building(template, i < 6 ? typeof(Building) : boss, floors);
+                if (i == 6) Boss(building.GetComponent<Building>());
+                buildings[i].SetValue(info, building);
+            }
+        }
+    }
+
+    /// <summary>
+    /// A boss's floor of 200 HP, so each threshold comes in 20 to 50 hits of 1, with the Animator its clips run on;
+    /// and what each boss holds besides.
+    /// </summary>
+    private static void Boss(Building boss)
+    {
+        Transform t = boss.transform;
+        Floor floor = boss.GetComponentInChildren<Floor>();
+        Engine.Set(floor, "hp", 200);
+        Add<Animator>("Animator", floor.transform);
+        switch (boss)
+        {
+            case BuildingBossEagle _:
+                Engine.Set(boss, "eggSrc", Building("Egg", typeof(Building), F));
+                Engine.Set(boss, "spawnPosTrans", Below(Make("EggSpawn", t)));
+                break;
+            case BuildingBossSubmarine _:
+                Engine.Set(boss, "poisonBuildSrc", Building("Poison", typeof(FloorPoison), F));
+                Engine.Set(boss, "spawnPosTrans", Below(Make("PoisonSpawn", t)));
+                break;
+            case BuildingBossSphinx _:
+                // The floor's renderers: the sphinx, then the invincible and the gold looks, faded in by its patterns.
+                string[] looks = { "originalSphinxSprite", "invinsibleSphinxSprite", "goldSphinxSprite" };
+                Engine.Set(boss, looks[0], floor.GetComponent<SpriteRenderer>().sprite = Art("sphinx"));
+                foreach (string look in looks.Skip(1))
+                {
+                    var overlay = Add<SpriteRenderer>(look, floor.transform);
+                    Engine.Set(boss, look, overlay.sprite = Art(look));
+                    overlay.color = new Color(1, 1, 1, 0);
+                }
+                break;
+            case BuildingBossTrain _:
+                break;
+            default:
+                // The rose's vines, switched on by its clip's events; inside its own box, where only the player can
+                // meet them (layers are not modelled).
+                var vines = Make("Vines", t);
+                vines.transform.localPosition = new Vector3(0, 0.5f, 0);
+                foreach (float x in new[] { -0.25f, 0.25f })
+                {
+                    var vine = Add<Vine>("Vine", vines.transform);
+                    vine.transform.localPosition = new Vector3(x, 0, 0);
+                    var col = vine.gameObject.AddComponent<BoxCollider2D>();
+                    col.size = new Vector2(0.4f, 0.6f);
+                    col.isTrigger = true;
+                    Engine.Set(vine, "col", col);
+                }
+                break;
+        }
+    }
+
+    /// <summary>A boss's spawn point, below it: what it drops falls clear of it.</summary>
+    private static Transform Below(GameObject point)
+    {
+        point.transform.localPosition = new Vector3(0, -1.5f, 0);
+        return point.transform;
     }
 
     /// <summary>A building template: a falling body with its floors stacked from the lowest up.</summary>
-    private static GameObject Building<TEffect>(string name, int floors) where TEffect : FloorBreakEffect
+    private static GameObject Building(string name, Type kind, params Type[] floors)
     {
         var building = Engine.Template(name);
-        building.AddComponent<Building>();
+        building.AddComponent(kind);
         building.AddComponent<Rigidbody2D>();
         var box = building.AddComponent<BoxCollider2D>();
-        box.size = new Vector2(3, floors);
-        box.offset = new Vector2(0, floors / 2f);
-        for (int i = 0; i < floors; i++)
+        box.size = new Vector2(3, floors.Length);
+        box.offset = new Vector2(0, floors.Length / 2f);
+        for (int i = 0; i < floors.Length; i++)
         {
             var floor = Make("Floor" + i, building.transform);
             floor.transform.localPosition = new Vector3(0, i + 0.5f, 0);
             floor.AddComponent<SpriteRenderer>().sprite = Art(name + "_floor");
             floor.AddComponent<Floor>();
-            floor.AddComponent<TEffect>();
+            floor.AddComponent(floors[i]);
         }
         return building;
     }
