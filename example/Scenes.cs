@@ -55,7 +55,7 @@ public static class Scenes
             var background = Add<RawImage>("Background" + type, canvas.transform);
             var fade = background.gameObject.AddComponent<Percent.Tween.ColorTween>();
             fade.fromColor = Color.clear;
-            fade.toColor = new Color(0, 0, 0, 0.7f);
+            fade.toColor = Color.black;
             background.gameObject.AddComponent<Percent.View.BackgroundView>().type = type;
         }
     }

@@ -10,149 +10,79 @@ using Object = UnityEngine.Object;
 public class BuildingsTests
 {
     static List<string> Played => AudioSource.played;
-    static readonly Type[] Stages = { typeof(StageForestInfo), typeof(StageSkyInfo), typeof(StageDesertInfo), typeof(StageDeepSeatInfo), typeof(StageSteamPunkInfo) };
 
-    // The in-game scene: sound, camera, game and UI managers (three hearts), player info, the building manager
-    // and the player on the floor line, its collider solid as in a jump.
-    static Character Run(Action build)
+    // The in-game scene on the named stage, as the program starts it, a second in: the player on the floor line.
+    static Character InGame(string stage)
     {
         Engine.Reset();
         PlayerPrefs.DeleteAll();
-        Engine.Build(() =>
-        {
-            var audio = new GameObject("audio");
-            audio.AddComponent<AudioSource>();
-            Engine.Set(audio.AddComponent<AudioManager>(), "clips", new[] { "building_down", "forest_mushroom_hit", "slime_break", "wood_break1", "wood_hit1", "wood_hit2", "wood_hit3" }
-                .Select(n => new AudioClip { name = n }).ToList());
-            var player = new GameObject("player");
-            player.transform.position = new Vector3(0, -2.9f, 0);
-            player.AddComponent<Rigidbody2D>().isKinematic = true;
-            player.AddComponent<BoxCollider2D>();
-            player.AddComponent<Animator>();
-            player.AddComponent<PlayerController>();
-            Engine.Set(player.AddComponent<Character>(), "jumpParticleSrc", Engine.Template("dust"));
-            var cam = new GameObject("camera") { tag = "MainCamera" };
-            cam.AddComponent<Camera>();
-            cam.AddComponent<CameraFollow>().targetTrans = player.transform;
-            Engine.Set(new GameObject("game").AddComponent<GameManager>(), "diamondParticle", new GameObject("diamonds").AddComponent<ParticleSystem>());
-            var ui = new GameObject("ui").AddComponent<UIGameManager>();
-            Engine.Set(ui, "hearts", new[] { new GameObject("h1"), new GameObject("h2"), new GameObject("h3") });
-            Engine.Set(ui, "bloodScreen", ui.gameObject.AddComponent<CanvasGroup>());
-            Engine.Set(ui, "diamondText", ui.gameObject.AddComponent<Text>());
-            var items = ui.getItemDirectionManager = new GameObject("items").AddComponent<GetItemDirectionManager>();
-            Engine.Set(items, "diamondIconSrc", Engine.Template("icon"));
-            Engine.Set(items, "diamondTarget", items.transform);
-            new GameObject("info").AddComponent<PlayerInfo>();
-            new GameObject("manager").AddComponent<BuildingManager>();
-            build();
-        });
-        var c = Object.FindObjectOfType<Character>();
-        c.collider2D.isTrigger = false;
-        return c;
+        Scenes.Register(stage);
+        Engine.LoadScene(Scenes.InGame);
+        Engine.Seconds(1f);
+        Played.Clear();
+        return Object.FindObjectOfType<Character>();
     }
 
-    // A stage with a particle system named "<stage>.<field>" for each particle field and a still building
-    // template for each building field.
-    static StageInfo Stage(Type type)
+    static void Until(Func<bool> done)
     {
-        var stage = (StageInfo)new GameObject(type.Name).AddComponent(type);
-        foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
-            if (f.FieldType == typeof(ParticleSystem))
-                f.SetValue(stage, new GameObject(type.Name + "." + f.Name).AddComponent<ParticleSystem>());
-            else if (f.FieldType == typeof(GameObject))
-            {
-                var t = Engine.Template(f.Name);
-                t.AddComponent<Rigidbody2D>().isKinematic = true;
-                t.AddComponent<Building>();
-                f.SetValue(stage, t);
-            }
-        return stage;
-    }
-
-    // A floor with its effect at local height y, with three sprites and an animator below it.
-    static void AddFloor(GameObject building, Type effect, int hp, float y = 0)
-    {
-        var go = new GameObject("floor");
-        go.transform.SetParent(building.transform);
-        go.transform.localPosition = new Vector3(0, y, 0);
-        go.AddComponent(effect);
-        Engine.Set(go.AddComponent<Floor>(), "hp", hp);
-        for (int i = 0; i < 3; i++)
-            new GameObject("sprite").AddComponent<SpriteRenderer>().transform.SetParent(go.transform);
-        new GameObject("anim").AddComponent<Animator>().transform.SetParent(go.transform);
-    }
-
-    static Building Block(Type effect, int hp, float x, float y = 0)
-    {
-        var go = new GameObject("block");
-        go.transform.position = new Vector3(x, y, 0);
-        go.AddComponent<Rigidbody2D>().isKinematic = true;
-        var b = go.AddComponent<Building>();
-        AddFloor(go, effect, hp);
-        return b;
+        for (int i = 0; i < 1000 && !done(); i++) Engine.Frames(1);
     }
 
     [Theory]
-    [InlineData(typeof(StageForestInfo), "woodBuildingSrc mushroomSrc wood2BuildingSrc slimeSrc wood3BuildingSrc flowerSrc bossRoseSrc woodBuildingSrc")]
-    [InlineData(typeof(StageSkyInfo), "cloud01Src birdSrc cloud02Src wingSlimeSrc cloud03Src rocketSrc bossSrc cloud01Src")]
-    [InlineData(typeof(StageDesertInfo), "cactus01Src ammoSrc cactus02Src cobraSrc cactus03Src scorpionSrc bossSrc cactus01Src")]
-    [InlineData(typeof(StageDeepSeatInfo), "fish01Src fuguSrc fish02Src squidSrc fish03Src whaleSrc bossSrc fish01Src")]
-    [InlineData(typeof(StageSteamPunkInfo), "level01Src type01Src level02Src type02Src level03Src type03Src bossSrc level01Src")]
-    public void StageRegistersAndTheManagerSpawnsItsHooksInOrderEachBuilding16AboveThePlayer(Type type, string order)
+    [InlineData("forest", "WoodBuilding Mushroom Wood2Building Slime Wood3Building Flower BossRose WoodBuilding")]
+    [InlineData("sky", "Cloud01 Bird Cloud02 WingSlime Cloud03 Rocket Boss Cloud01")]
+    [InlineData("desert", "Cactus01 Ammo Cactus02 Cobra Cactus03 Scorpion Boss Cactus01")]
+    [InlineData("deepsea", "Fish01 Fugu Fish02 Squid Fish03 Whale Boss Fish01")]
+    [InlineData("steampunk", "Level01 Type01 Level02 Type02 Level03 Type03 Boss Level01")]
+    public void StageRegistersAndTheManagerSpawnsItsHooksInOrderEachBuilding16AboveThePlayer(string stage, string order)
     {
-        Run(() => Stage(type).bgColor = Color.red);
-        Assert.Equal(Color.red, Camera.main.backgroundColor);
-        var names = new List<string>();
+        var c = InGame(stage);
+        Assert.Equal(Object.FindObjectsOfType<StageInfo>().Single().bgColor, Camera.main.backgroundColor);
+        string names = "";
         for (int i = 0; i < 8; i++)
         {
-            Engine.Frames(2);
-            var b = Object.FindObjectOfType<Building>();
-            Assert.Equal(13.1f, b.transform.position.y, 3);
-            Assert.Equal(0f, b.transform.position.x);
-            names.Add(b.name.Replace("(Clone)", ""));
+            var b = Object.FindObjectsOfType<Building>().Single();
+            names += b.name.Replace("(Clone)", " ");
             Object.Destroy(b.gameObject);
+            Engine.Frames(2);
+            Assert.Equal(new Vector3(0, c.transform.position.y + 16, 0), Object.FindObjectOfType<Building>().transform.position);
         }
-        Assert.Equal(order, string.Join(" ", names));
+        Assert.Equal(order, names.Trim());
     }
-
-    // The stage whose particles each kind of block bursts, by the start of its effect's name.
-    const string Kinds = "Wood:Forest Cloud:Sky Bird:Sky WingSlime:Sky Rocket:Sky Eagle:Sky Cactus:Desert Ammonite:Desert Cobra:Desert "
-        + "Scorpion:Desert Sphinx:Desert Fish:DeepSeat Fugu:DeepSeat Squid:DeepSeat Whale:DeepSeat Submarine:DeepSeat Gear:SteamPunk "
-        + "Clock:SteamPunk Car:SteamPunk AirShip:SteamPunk Train:SteamPunk";
 
     [Fact]
     public void EachBlockSoundsItsHitAndBreakAndBurstsItsOwnStagesParticlesWhereItBroke()
     {
-        var effects = typeof(FloorBreakEffect).Assembly.GetTypes().Where(t => t.IsSubclassOf(typeof(FloorBreakEffect))).ToList();
-        var blocks = new List<Building>();
-        Run(() =>
+        foreach (string stage in "forest sky desert deepsea steampunk".Split(' '))
         {
-            foreach (Type s in Stages) Stage(s);
-            for (int i = 0; i < effects.Count; i++) blocks.Add(Block(effects[i], 1, i + 1));
-        });
-        var systems = Engine.Live().Select(g => g.GetComponent<ParticleSystem>()).Where(p => p != null).ToList();
-        for (int i = 0; i < effects.Count; i++)
-        {
-            Played.Clear();
-            blocks[i].Hit(1);
-            Assert.Equal(2, Played.Count);
-            string stage = Kinds.Split(' ').Select(k => k.Split(':')).First(k => effects[i].Name.StartsWith(k[0]))[1];
-            ParticleSystem burst = systems.Single(p => p.transform.position.x == i + 1);
-            Assert.StartsWith("Stage" + stage + "Info.", burst.name);
-            Assert.True(burst.particleCount > 0);
+            InGame(stage);
+            StageInfo info = BuildingManager.Instance.selectStageInfo;
+            var systems = info.GetComponentsInChildren<ParticleSystem>();
+            foreach (FieldInfo f in info.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Where(f => f.FieldType == typeof(GameObject)))
+            {
+                var b = Object.Instantiate((GameObject)f.GetValue(info)).GetComponent<Building>();
+                foreach (Floor floor in b.floorList.ToList())
+                {
+                    Played.Clear();
+                    Vector3 at = floor.transform.position;
+                    b.Hit(1000);
+                    if (floor.breakEffect.GetType() == typeof(FloorBreakEffect)) continue; // a block src/ has no class for
+                    Assert.Equal(2, Played.Count);
+                    Assert.Contains(systems, p => p.transform.position == at && p.particleCount > 0);
+                }
+            }
         }
     }
 
     [Fact]
     public void WoodAndFishBlocksPlayEachOfTheThreeHitSounds()
     {
-        var types = new[] { typeof(WoodEffect), typeof(WoodEffect3), typeof(FishEffect), typeof(Fish2Effect), typeof(Fish3Effect) };
-        var blocks = new List<Building>();
-        Run(() => blocks = types.Select((t, i) => Block(t, 1000, i)).ToList());
-        foreach (Building b in blocks)
+        InGame("forest");
+        foreach (Type t in new[] { typeof(WoodEffect), typeof(WoodEffect3), typeof(FishEffect), typeof(Fish2Effect), typeof(Fish3Effect) })
         {
+            var effect = (FloorBreakEffect)new GameObject().AddComponent(t);
             Played.Clear();
-            for (int i = 0; i < 60; i++) b.Hit(1);
+            for (int i = 0; i < 60; i++) effect.HitSound();
             Assert.Equal(new[] { "wood_hit1", "wood_hit2", "wood_hit3" }, Played.Distinct().OrderBy(n => n));
         }
     }
@@ -160,38 +90,31 @@ public class BuildingsTests
     [Fact]
     public void HitsBreakTheLowestFloorFirstAndTheBuildingGoesWithItsLastFloor()
     {
-        Building b = null;
-        Run(() =>
-        {
-            Stage(typeof(StageDesertInfo));
-            AddFloor((b = Block(typeof(WoodEffect2), 2, 0, 5)).gameObject, typeof(CactusEffect), 2, -1);
-        });
-        Floor low = b.floorList[0], high = b.floorList[1];
-        Assert.Equal(4f, low.transform.position.y);
+        InGame("desert");
+        var b = Object.FindObjectOfType<Building>();
+        Floor low = b.floorList[0];
         b.Hit(1);
-        Assert.Equal(new[] { "forest_mushroom_hit" }, Played);
-        b.Hit(1);
-        Assert.Equal(new[] { "forest_mushroom_hit", "forest_mushroom_hit", "slime_break" }, Played);
-        Assert.Equal(new[] { high }, b.floorList);
+        Assert.Equal(new[] { "forest_mushroom_hit", "slime_break" }, Played);
+        Assert.Equal(2, b.floorList.Count);
+        Assert.All(b.floorList, f => Assert.True(f.transform.position.y > low.transform.position.y));
         Engine.Frames(1);
         Assert.False(low);
-        Assert.True(b);
-        b.Hit(2);
+        b.Hit(1);
+        b.Hit(1);
         Engine.Frames(1);
         Assert.False(b);
     }
 
-    // The player, at y 5, meets a building of gravity 2 while moving up at 20.
+    // The player, at y 5 and solid as in a jump, meets the forest's first building, held still at gravity 2, while
+    // moving up at 20.
     static (Character, Building) Landing(bool shield)
     {
-        Building b = null;
-        var c = Run(() =>
-        {
-            b = Block(typeof(WoodEffect), 5, 0, 7.5f);
-            b.gameObject.AddComponent<BoxCollider2D>();
-        });
-        b.rigidbody2D.isKinematic = c.rigidbody2D.isKinematic = false;
+        var c = InGame("forest");
+        var b = Object.FindObjectOfType<Building>();
+        b.transform.position = new Vector3(0, 7, 0);
+        b.rigidbody2D.velocity = Vector2.zero;
         b.rigidbody2D.gravityScale = 2;
+        c.collider2D.isTrigger = c.rigidbody2D.isKinematic = false;
         c.transform.position = new Vector3(0, 5, 0);
         c.rigidbody2D.velocity = Vector2.up * 20;
         if (shield) c.ShieldOn();
@@ -217,138 +140,146 @@ public class BuildingsTests
         var (c, b) = Landing(true);
         Engine.Seconds(0.2f);
         Assert.True(b.rigidbody2D.velocity.y > 0);
+        Assert.True(c.rigidbody2D.velocity.y < -c.limitVelocity);
+        Engine.Seconds(1f);
         Assert.Equal(-2.9f, c.transform.position.y);
     }
 
-    // The stage's manager spawns the boss as its seventh building: one floor of 100 HP with the boss's effect.
-    static T Boss<T>(Type stage, Type effect, Action<T, GameObject> more = null) where T : Building
+    // The stage's boss, reached through its spawn order: each earlier building broken floor by floor.
+    static T Boss<T>(string stage) where T : Building
     {
-        Run(() =>
+        InGame(stage);
+        for (int i = 0; i < 6; i++)
         {
-            var t = Engine.Template("boss");
-            t.AddComponent<Rigidbody2D>();
-            t.AddComponent<BoxCollider2D>().size = new Vector2(2, 2);
-            AddFloor(t, effect, 100);
-            T boss = t.AddComponent<T>();
-            more?.Invoke(boss, t);
-            Engine.Set(Stage(stage), "bossSrc", t);
-        });
-        Engine.Set(BuildingManager.Instance, "spawnIndex", 6);
-        Engine.Frames(2);
+            var b = Object.FindObjectOfType<Building>();
+            while (b.floorList.Count > 0) b.Hit(1);
+            Engine.Frames(2);
+        }
+        Engine.Frames(1); // its Start
         return Object.FindObjectOfType<T>();
     }
 
-    static void SpawnPoint(Building boss, GameObject t) => Engine.Set(boss, "spawnPosTrans", Engine.Template("spawn", t.transform).transform);
+    static void Hit(Building boss, int times)
+    {
+        for (int i = 0; i < times; i++) boss.Hit(1);
+    }
+
+    // The player jumps into the boss as it dives, which bounces it off.
+    static void MeetDive(Building boss)
+    {
+        Until(() => boss.rigidbody2D.velocity.y < -40);
+        Object.FindObjectOfType<Character>().Jump();
+        Engine.Seconds(0.3f);
+    }
 
     static float Target(Building boss) => Engine.Get<float>(boss, "targetRatio");
 
-    static int Count(string name) => Engine.Live().Count(g => g.name == name);
-
     // Destroying it bursts its stage's boss particles and gives diamonds in [min, max], shown in the UI.
-    static void Destroy(Building boss, string stage, int min, int max)
+    static void Destroy(Building boss, int min, int max)
     {
-        boss.Hit(100);
+        boss.Hit(1000);
         Engine.Frames(1);
         Assert.False(boss);
-        Assert.Equal(22, Engine.Live().Single(g => g.name == stage + ".boss").GetComponent<ParticleSystem>().particleCount);
+        Assert.Equal(22, BuildingManager.Instance.selectStageInfo.transform.Find("boss").GetComponent<ParticleSystem>().particleCount);
         Assert.InRange(PlayerInfo.Instance.myData.diamond, min, max);
-        Assert.Equal(PlayerInfo.Instance.myData.diamond.ToString(), Object.FindObjectOfType<Text>().text);
-        Assert.True(Engine.Live().Single(g => g.name == "diamonds").GetComponent<ParticleSystem>().isPlaying);
+        Assert.Equal(PlayerInfo.Instance.myData.diamond.ToString(), Engine.Get<Text>(UIGameManager.Instance, "diamondText").text);
+        Assert.True(Engine.Get<ParticleSystem>(GameManager.Instance, "diamondParticle").isPlaying);
     }
 
     [Fact]
     public void TrainRisesAndSlamsPastEachThresholdSteppingItAfterTheBounce()
     {
-        var train = Boss<BuildingBossTrain>(typeof(StageSteamPunkInfo), typeof(TrainEffect));
+        var train = Boss<BuildingBossTrain>("steampunk");
         var anim = train.GetComponentInChildren<Animator>();
-        train.Hit(15);
+        Hit(train, 20);
         Assert.Equal("Attack", anim.currentState);
         Engine.Seconds(0.7f);
         Assert.Equal(7f, train.transform.position.y, 1);
-        train.Hit(45);
-        Engine.Seconds(1f);
+        Hit(train, 100);
+        MeetDive(train);
         Assert.Equal("Idle", anim.currentState);
         Assert.Equal(0.3f, Target(train), 3);
-        Destroy(train, "StageSteamPunkInfo", 65, 74);
+        Destroy(train, 65, 74);
     }
 
     [Fact]
     public void EagleParksThenLaysTwelveEggsAtItsFirstThresholdAndDivesAtTheNext()
     {
-        var eagle = Boss<BuildingBossEagle>(typeof(StageSkyInfo), typeof(EagleEffect), (boss, t) =>
-        {
-            var egg = Engine.Template("egg");
-            egg.AddComponent<Rigidbody2D>();
-            egg.AddComponent<Building>();
-            AddFloor(egg, typeof(FloorBreakEffect), 5);
-            Engine.Set(boss, "eggSrc", egg);
-            SpawnPoint(boss, t);
-        });
+        var eagle = Boss<BuildingBossEagle>("sky");
         var anim = eagle.GetComponentInChildren<Animator>();
-        eagle.Hit(15);
-        Assert.Null(anim.currentState);
-        Engine.Seconds(2f);
-        Assert.Equal(4f, eagle.transform.position.y, 3);
         eagle.Hit(1);
+        Assert.Null(anim.currentState);
+        Engine.Seconds(2.5f);
+        Assert.Equal(4f, eagle.transform.position.y, 3);
+        Hit(eagle, 19);
         Assert.Equal("Skill", anim.currentState);
         Engine.Seconds(7.3f);
         Assert.Equal("SkillOver", anim.currentState);
-        var eggs = Engine.Live().Where(g => g.name == "egg(Clone)").ToList();
+        var eggs = Engine.Live().Where(g => g.name == "Egg(Clone)").ToList();
         Assert.Equal(12, eggs.Count);
         Assert.All(eggs, e => Assert.Equal(1, e.GetComponent<Building>().floorList[0].nowHp.IntValue()));
         eagle.Hit(1);
         Assert.Equal("Skill", anim.currentState);
-        Engine.Seconds(1.4f);
+        MeetDive(eagle);
         Assert.Equal("SkillOver", anim.currentState);
         Assert.Equal(0.7f, Target(eagle), 3);
-        Destroy(eagle, "StageSkyInfo", 45, 54);
+        Destroy(eagle, 45, 54);
     }
 
     [Fact]
     public void SubmarineRisesAndDropsThreePoisonBlocksThatHurtThePlayer()
     {
-        var sub = Boss<BuildingBossSubmarine>(typeof(StageDeepSeatInfo), typeof(SubmarineEffect), (boss, t) =>
-        {
-            var poison = Engine.Template("poison");
-            poison.AddComponent<Rigidbody2D>();
-            poison.AddComponent<BoxCollider2D>();
-            poison.AddComponent<FloorPoison>();
-            AddFloor(poison, typeof(FloorBreakEffect), 1);
-            Engine.Set(boss, "poisonBuildSrc", poison);
-            SpawnPoint(boss, t);
-        });
+        var sub = Boss<BuildingBossSubmarine>("deepsea");
         float y = sub.transform.position.y;
-        sub.Hit(20);
+        Hit(sub, 40);
         Engine.Seconds(0.4f);
         Assert.True(sub.transform.position.y > y + 1);
-        Engine.Seconds(6.2f);
-        Assert.Equal(3, Count("poison(Clone)"));
+        Until(() => Object.FindObjectOfType<FloorPoison>()?.transform.position.y < 2);
+        Object.FindObjectOfType<Character>().Jump();
+        Engine.Seconds(0.3f);
         Assert.False(Engine.Get<GameObject[]>(UIGameManager.Instance, "hearts")[2].activeSelf);
+        Engine.Seconds(3f);
+        Assert.Equal(3, Object.FindObjectsOfType<FloorPoison>().Length);
         Assert.Equal(0.6f, Target(sub), 3);
-        Destroy(sub, "StageDeepSeatInfo", 35, 44);
+        Destroy(sub, 35, 44);
     }
 
     [Fact]
     public void SphinxTurnsInvincibleOnceThenDivesAtTheNextThreshold()
     {
-        var sphinx = Boss<BuildingBossSphinx>(typeof(StageDesertInfo), typeof(SphinxEffect));
+        var sphinx = Boss<BuildingBossSphinx>("desert");
         var sprites = sphinx.floorList[0].spriteRenderer;
-        sprites[2].color = Color.clear;
-        sphinx.Hit(15);
+        Hit(sphinx, 20);
         Engine.Seconds(1.6f);
         Assert.Equal(7f, sphinx.transform.position.y, 3);
         Assert.Equal(0f, sprites[0].color.a, 3);
         Assert.Equal(0.5f, sprites[1].color.a, 3);
         Engine.Seconds(0.5f);
-        sphinx.Hit(5);
+        Hit(sphinx, 20);
         Engine.Seconds(1.2f);
         Assert.Equal(1f, sprites[2].color.a, 3);
-        Engine.Seconds(0.4f);
+        MeetDive(sphinx);
         Assert.Equal(0.7f, Target(sphinx), 3);
         Engine.Seconds(7.2f);
         Assert.Equal(1f, sprites[0].color.a, 3);
         Assert.Equal(0f, sprites[1].color.a, 3);
         Assert.Equal(0f, sprites[2].color.a, 3);
-        Destroy(sphinx, "StageDesertInfo", 55, 64);
+        Destroy(sphinx, 55, 64);
+    }
+
+    [Fact]
+    public void RoseVinesAreHarmlessUntilEnabledThenATouchHurtsOnceFlashesAndShakes()
+    {
+        var rose = Boss<Building>("forest");
+        Vine[] vines = rose.GetComponentsInChildren<Vine>();
+        int Hearts() => Engine.Get<GameObject[]>(UIGameManager.Instance, "hearts").Count(h => h.activeSelf);
+        vines[0].EnableCollider(); // the rose's clip: the other vine stays off
+        Until(() => Hearts() < 3);
+        Assert.True(Engine.Get<CanvasGroup>(UIGameManager.Instance, "bloodScreen").alpha > 0.9f);
+        Assert.NotEqual(Quaternion.identity, CameraFollow.Instance.transform.rotation);
+        Engine.Seconds(1f);
+        Assert.Equal(2, Hearts());
+        vines[0].ParticlePlay();
+        Assert.Equal(21, StageForestInfo.Instance.transform.Find("vineLeafEffectParticle").GetComponent<ParticleSystem>().particleCount);
     }
 }

@@ -7,19 +7,12 @@ public class DOTweenTests
     public void TutorialPanelFadesInAndGrows()
     {
         Engine.Reset();
-        CanvasGroup group = null;
-        Transform content = null;
-        Engine.Build(() =>
-        {
-            var panel = new GameObject("panel");
-            group = panel.AddComponent<CanvasGroup>();
-            content = new GameObject("content").transform;
-            content.SetParent(panel.transform);
-            var tutorial = panel.AddComponent<TutorialIngameComplete>();
-            Engine.Set(tutorial, "canvasGroup", group);
-            Engine.Set(tutorial, "contentTrans", content);
-        });
-
+        Scenes.Register();
+        Engine.LoadScene(Scenes.InGame);
+        Transform panel = UIGameManager.Instance.transform.Find("TutorialComplete");
+        var group = panel.GetComponent<CanvasGroup>();
+        Transform content = panel.Find("Content");
+        panel.gameObject.SetActive(true);
         Engine.Frames(4);
         Assert.InRange(group.alpha, 0.01f, 0.99f);
         Assert.Equal(Vector3.zero, content.localScale);

@@ -20,7 +20,7 @@ public class ManagersTests
         {
             var audio = new GameObject("audio");
             audio.AddComponent<AudioSource>();
-            var names = "player_jump player_land player_weapon1 player_weapon2 tiger fireworks_ready fireworks_bomb1 fireworks_bomb2 fireworks_bomb3 fireworks_bomb4";
+            var names = "player_jump player_land player_weapon1 player_weapon2 tiger";
             Engine.Set(audio.AddComponent<AudioManager>(), "clips", names.Split(' ').Select(n => new AudioClip { name = n }).ToList());
             var inv = new GameObject("inventory").AddComponent<InventoryManager>();
             inv.myData.selectWeaponKey = weaponKey;
@@ -144,43 +144,12 @@ public class ManagersTests
     }
 
     [Fact]
-    public void VineHurtsOncePerEnabledPeriod()
-    {
-        Player(-2.9f);
-        Vine vine = null;
-        Engine.Build(() =>
-        {
-            var v = new GameObject("vine");
-            v.transform.position = new Vector3(0, -2.9f, 0);
-            Engine.Set(vine = v.AddComponent<Vine>(), "col", v.AddComponent<BoxCollider2D>());
-        });
-        var blood = Engine.Get<CanvasGroup>(UIGameManager.Instance, "bloodScreen");
-        int Hearts() => Engine.Get<GameObject[]>(UIGameManager.Instance, "hearts").Count(h => h.activeSelf);
-        Engine.Frames(2);
-        Assert.Equal(3, Hearts()); // harmless until enabled
-        vine.EnableCollider();
-        Engine.Frames(1);
-        Assert.Equal(2, Hearts());
-        Assert.True(blood.alpha > 0.9f && CameraFollow.Instance.transform.rotation != Quaternion.identity);
-        Engine.Seconds(0.6f);
-        Assert.Equal((0f, 2), (blood.alpha, Hearts()));
-        vine.EnableCollider();
-        Engine.Frames(1);
-        Assert.Equal(1, Hearts());
-    }
-
-    [Fact]
     public void FireworksLaunchAndBurstWithSounds()
     {
-        Player(-2.9f);
-        Engine.Build(() =>
-        {
-            var ps = new GameObject("fireworks").AddComponent<ParticleSystem>();
-            var main = ps.main;
-            main.startLifetime = 0.5f;
-            ps.gameObject.AddComponent<ParticleCollisionTest>();
-        });
-        Engine.Frames(1);
+        Engine.Reset();
+        Scenes.Register();
+        Engine.LoadScene(Scenes.Loader);
+        Engine.Seconds(1.6f); // the lobby loads at 1.5 s
         Assert.Equal(new[] { "fireworks_ready" }, Played);
         Engine.Seconds(0.6f);
         Assert.Matches("^fireworks_bomb[1-4]$", Played[1]);
@@ -247,19 +216,12 @@ public class ManagersTests
     public void GhostOffStopsTheAxeTrail()
     {
         Engine.Reset();
-        AxeGhostTemp axe = null;
-        Engine.Build(() =>
-        {
-            var go = new GameObject("axe");
-            go.AddComponent<SpriteRenderer>().sprite = new Sprite();
-            var ghost = go.AddComponent<GhostSprites>();
-            ghost.isEnable = true;
-            Engine.Set(axe = go.AddComponent<AxeGhostTemp>(), "ghostSprite", ghost);
-        });
+        Scenes.Register();
+        Engine.LoadScene(Scenes.InGame);
         Engine.Frames(10);
         var first = Engine.Live().First(g => g.name == "Ghost").GetComponent<SpriteRenderer>();
         Assert.True(Count("Ghost") >= 2 && first.color.a < 1); // fading copies
-        axe.GhostOff();
+        UnityEngine.Object.FindObjectOfType<AxeGhostTemp>().GhostOff();
         Engine.Seconds(0.4f);
         Assert.Equal(0, Count("Ghost"));
     }

@@ -1,8 +1,6 @@
 using System.Globalization;
 using System.IO;
 using Percent;
-using Percent.Tween;
-using Percent.View;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -35,51 +33,39 @@ public class PercentTests
         Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
     }
 
-    static (CrossPromotion, GameObject) Background(PromotionData data)
-    {
-        CrossPromotion promo = null;
-        GameObject bg = null;
-        Engine.Build(() =>
-        {
-            promo = new GameObject("promo").AddComponent<CrossPromotion>();
-            Engine.Set(promo, "promotion", data);
-            bg = new GameObject("bg");
-            bg.transform.SetParent(promo.transform);
-            bg.AddComponent<RawImage>();
-            var tween = bg.AddComponent<ColorTween>();
-            tween.fromColor = Color.clear;
-            tween.toColor = Color.black;
-            bg.AddComponent<BackgroundView>().type = PromotionType.IMAGE;
-        });
-        return (promo, bg);
-    }
-
-    [Theory]
-    [InlineData(true)]
-    [InlineData(false)]
-    public void BackgroundHidesOnOtherTypeOrFailedLoad(bool loaded)
+    // The loader's backgrounds, for an image and a video, under the promotion that brings an image or fails.
+    static (CrossPromotion, RawImage, RawImage) Backgrounds(bool fail = false)
     {
         Engine.Reset();
-        var (promo, bg) = Background(loaded ? new PromotionData { type = PromotionType.VIDEO } : null);
+        Scenes.Register();
+        Engine.LoadScene(Scenes.Loader);
+        var promo = Object.FindObjectOfType<CrossPromotion>();
+        if (fail) Engine.Set(promo, "promotion", null);
         Engine.Seconds(0.2f);
-        Assert.False(bg.activeSelf);
-        // Unsubscribed: a later show no longer reaches the view.
-        promo.show();
-        Assert.False(bg.GetComponent<RawImage>().raycastTarget);
+        var views = promo.GetComponentsInChildren<RawImage>(true);
+        return (promo, views[0], views[1]);
     }
 
     [Fact]
-    public void BackgroundFadesInOnShowAndBackOnHide()
+    public void BackgroundsHideAndStopListeningWhenTheLoadFails()
     {
-        Engine.Reset();
-        var (promo, bg) = Background(new PromotionData { type = PromotionType.IMAGE });
-        var image = bg.GetComponent<RawImage>();
-        Engine.Seconds(0.2f);
-        Assert.True(bg.activeSelf);
+        var (promo, image, video) = Backgrounds(true);
+        Assert.False(image.gameObject.activeSelf || video.gameObject.activeSelf);
+        promo.show();
+        Assert.False(image.raycastTarget);
+    }
+
+    [Fact]
+    public void BackgroundOfTheLoadedTypeFadesInOnShowAndBackOnHideTheOtherHides()
+    {
+        var (promo, image, video) = Backgrounds();
+        Assert.True(image.gameObject.activeSelf);
+        Assert.False(video.gameObject.activeSelf);
         Assert.False(image.raycastTarget);
 
         promo.show();
         Assert.True(image.raycastTarget);
+        Assert.False(video.raycastTarget); // unsubscribed: the show no longer reaches it
         Engine.Seconds(0.5f);
         Assert.Equal(0.5f, image.color.a, 1);
         Engine.Seconds(0.6f);
@@ -134,11 +120,12 @@ public class PercentTests
         string cache = Path.Combine(Application.temporaryCachePath, "images");
         Directory.CreateDirectory(cache);
         File.WriteAllText(Path.Combine(cache, "a.png"), "x");
+        Scenes.Register();
         Engine.Build(() =>
         {
-            var deleter = new GameObject("deleter").AddComponent<Deleter>();
-            deleter.playerPref = true;
-            deleter.imageCache = true;
+            Engine.LoadScene(Scenes.Loader);
+            var deleter = Object.FindObjectOfType<Deleter>(); // its flags ticked before it wakes
+            deleter.playerPref = deleter.imageCache = true;
         });
         Assert.False(PlayerPrefs.HasKey("best"));
         Assert.False(Directory.Exists(cache));
