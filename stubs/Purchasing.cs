@@ -9,8 +9,8 @@ namespace UnityEngine.Purchasing
 {
     public enum ProductType { Consumable, NonConsumable }
     public enum PurchaseProcessingResult { Complete }
-    public enum InitializationFailureReason { PurchasingUnavailable }
-    public enum PurchaseFailureReason { Unknown }
+    public enum InitializationFailureReason { }
+    public enum PurchaseFailureReason { }
 
     public static class GooglePlay { public const string Name = "GooglePlay"; }
 

@@ -15,7 +15,6 @@ namespace UnityEngine
         public bool isKinematic { get; set; }
         public float gravityScale { get; set; } = 1f;
         public float mass { get; set; } = 1f;
-        public Vector2 position { get => transform.position; set => transform.position = new Vector3(value.x, value.y, transform.position.z); }
 
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
         {
@@ -50,7 +49,6 @@ namespace UnityEngine
         public Collider2D otherCollider { get; internal set; }
         public Rigidbody2D rigidbody => collider.attachedRigidbody;
         public GameObject gameObject => rigidbody != null ? rigidbody.gameObject : collider.gameObject;
-        public Transform transform => gameObject.transform;
     }
 
     public static class Physics2D

@@ -19,7 +19,7 @@ namespace UnityEngine
         Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
     }
 
-    public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
+    public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4 }
 
     public static class Time
     {
@@ -75,7 +75,6 @@ namespace UnityEngine
         private class Store
         {
             public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
-            public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
             public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
         }
         private static Store store;
@@ -85,17 +84,13 @@ namespace UnityEngine
         internal static void Reload() => store = null;
 
         public static void SetInt(string key, int value) { DeleteKey(key); Data.ints[key] = value; Save(); }
-        public static void SetFloat(string key, float value) { DeleteKey(key); Data.floats[key] = value; Save(); }
         public static void SetString(string key, string value) { DeleteKey(key); Data.strings[key] = value; Save(); }
-        public static int GetInt(string key, int defaultValue = 0) => Data.ints.TryGetValue(key, out int v) ? v : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0f) => Data.floats.TryGetValue(key, out float v) ? v : defaultValue;
         public static string GetString(string key, string defaultValue = "") => Data.strings.TryGetValue(key, out string v) ? v : defaultValue;
-        public static bool HasKey(string key) => Data.ints.ContainsKey(key) || Data.floats.ContainsKey(key) || Data.strings.ContainsKey(key);
+        public static bool HasKey(string key) => Data.ints.ContainsKey(key) || Data.strings.ContainsKey(key);
 
         public static void DeleteKey(string key)
         {
             Data.ints.Remove(key);
-            Data.floats.Remove(key);
             Data.strings.Remove(key);
         }
 
@@ -117,8 +112,6 @@ namespace UnityEngine
     {
         public static string ToJson(object obj, bool prettyPrint = false) =>
             ToNode(obj).ToJsonString(new JsonSerializerOptions { WriteIndented = prettyPrint });
-
-        public static T FromJson<T>(string json) => (T)FromNode(JsonNode.Parse(json), typeof(T), null);
 
         public static void FromJsonOverwrite(string json, object objectToOverwrite) => FromNode(JsonNode.Parse(json), objectToOverwrite.GetType(), objectToOverwrite);
 

@@ -9,10 +9,7 @@ namespace UnityEngine
     public class Font : Object { }
     public class AudioClip : Object { }
 
-    public partial class Renderer : Component
-    {
-        public bool enabled { get; set; } = true;
-    }
+    public partial class Renderer : Component { }
 
     public partial class SpriteRenderer : Renderer
     {
@@ -40,13 +37,6 @@ namespace UnityEngine
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool isPlaying { get; private set; }
-
-        public void Play()
-        {
-            isPlaying = clip != null;
-            if (clip) played.Add(clip.name);
-        }
         public void PlayOneShot(AudioClip oneShot, float volumeScale = 1f)
         {
             if (oneShot) played.Add(oneShot.name);

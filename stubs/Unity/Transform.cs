@@ -1,10 +1,9 @@
 // Stand-in for Unity's Transform (UnityEngine): local values kept, world values derived through the parents.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public partial class Transform : Component, IEnumerable
+    public partial class Transform : Component
     {
         internal readonly List<Transform> children = new List<Transform>();
         private Transform parentTransform;
@@ -33,7 +32,6 @@ namespace UnityEngine
 
         public Transform parent => parentTransform;
         public Transform root => parentTransform == null ? this : parentTransform.root;
-        public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
         public Transform Find(string n)
         {

@@ -20,7 +20,6 @@ namespace UnityEngine.UI
 
     public partial class Image : Graphic
     {
-        public Sprite sprite { get; set; }
         public float fillAmount { get; set; } = 1f;
     }
 
@@ -42,7 +41,6 @@ namespace UnityEngine.UI
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
     public class UnityEvent
@@ -52,12 +50,7 @@ namespace UnityEngine.Events
         public void Invoke() => new List<UnityAction>(calls).ForEach(c => c());
     }
 
-    public class UnityEvent<T0>
-    {
-        private readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
-        public void AddListener(UnityAction<T0> call) => calls.Add(call);
-        public void Invoke(T0 arg0) => new List<UnityAction<T0>>(calls).ForEach(c => c(arg0));
-    }
+    public class UnityEvent<T0> { }
 }
 
 namespace UnityEngine.SceneManagement
@@ -67,7 +60,7 @@ namespace UnityEngine.SceneManagement
         public int buildIndex { get; internal set; }
     }
 
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public static class SceneManager
     {
@@ -86,5 +79,5 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
     [AttributeUsage(AttributeTargets.Field)]
-    public sealed class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int minLines, int maxLines) { } }
+    public sealed class TextAreaAttribute : Attribute { public TextAreaAttribute() { } }
 }
