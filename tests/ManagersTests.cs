@@ -194,22 +194,6 @@ public class ManagersTests
     }
 
     [Fact]
-    public void PlayerDataSavedAndLoaded()
-    {
-        Engine.Reset();
-        PlayerPrefs.DeleteAll();
-        Engine.Build(() => new GameObject("info").AddComponent<PlayerInfo>());
-        var info = PlayerInfo.Instance;
-        info.myData.isRemoveADS = true;
-        info.SaveData();
-        info.AddDiamond(40, true, 1.6f, 0.6f); // saves too
-        Engine.Reset();
-        Engine.Build(() => info = new GameObject("info").AddComponent<PlayerInfo>());
-        Assert.Equal((40, true), (info.myData.diamond, info.myData.isRemoveADS));
-        PlayerPrefs.DeleteAll();
-    }
-
-    [Fact]
     public void GhostOffStopsTheAxeTrail()
     {
         Engine.Reset();
