@@ -6,22 +6,11 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
+using static Setup;
 
 public class BuildingsTests
 {
     static List<string> Played => AudioSource.played;
-
-    // The in-game scene on the named stage, as the program starts it, a second in: the player on the floor line.
-    static Character InGame(string stage)
-    {
-        Engine.Reset();
-        PlayerPrefs.DeleteAll();
-        Scenes.Register(stage);
-        Engine.LoadScene(Scenes.InGame);
-        Engine.Seconds(1f);
-        Played.Clear();
-        return Object.FindObjectOfType<Character>();
-    }
 
     static void Until(Func<bool> done)
     {

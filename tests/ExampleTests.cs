@@ -1,18 +1,10 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Setup;
 
 public class ExampleTests
 {
-    private static Character InGame()
-    {
-        Engine.Reset();
-        Scenes.Register();
-        Engine.LoadScene(Scenes.InGame);
-        Engine.Seconds(1f);
-        return Object.FindObjectOfType<Character>();
-    }
-
     [Fact]
     public void TheFirstBuildingLandsOverThePlayerAttacksBreakItFloorByFloorAndTheNextFollows()
     {

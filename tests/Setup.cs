@@ -15,4 +15,15 @@ internal static class Setup
         Application.persistentDataPath = Path.Combine(root, "data");
         Application.temporaryCachePath = Path.Combine(root, "cache");
     }
+
+    /// <summary>The in-game scene on the named stage, unsaved, as the program starts it, a second in.</summary>
+    internal static Character InGame(string stage = "forest")
+    {
+        Engine.Reset();
+        PlayerPrefs.DeleteAll();
+        Scenes.Register(stage);
+        Engine.LoadScene(Scenes.InGame);
+        Engine.Seconds(1f);
+        return UnityEngine.Object.FindObjectOfType<Character>();
+    }
 }
