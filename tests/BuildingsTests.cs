@@ -126,7 +126,11 @@ public class BuildingsTests
         Assert.True(b.rigidbody2D.velocity.y > 0);
         Assert.True(c.rigidbody2D.velocity.y < -c.limitVelocity);
         Engine.Seconds(1f);
-        Assert.Equal(-2.9f, c.transform.position.y);
+        Assert.Equal((-2.9f, false), (c.transform.position.y, c.isShieldSuccess)); // the landing ends the bounce
+        var anim = c.GetComponentInChildren<Animator>();
+        bool on = anim.GetBool("Shield");
+        c.ShieldOff();
+        Assert.Equal((true, false), (on, anim.GetBool("Shield")));
     }
 
     // The stage's boss, reached through its spawn order: each earlier building broken floor by floor.

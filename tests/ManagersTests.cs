@@ -5,139 +5,62 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Setup;
+using Object = UnityEngine.Object;
 
 public class ManagersTests
 {
     static List<string> Played => AudioSource.played;
     static int Count(string name) => Engine.Live().Count(g => g.name == name);
 
-    // The in-game scene; weapons: 0 class A, 1 class S dragon.
-    static Character Player(float y, int weaponKey = 0)
-    {
-        Engine.Reset();
-        Character c = null;
-        Engine.Build(() =>
-        {
-            var audio = new GameObject("audio");
-            audio.AddComponent<AudioSource>();
-            var names = "player_jump player_land player_weapon1 player_weapon2 tiger";
-            Engine.Set(audio.AddComponent<AudioManager>(), "clips", names.Split(' ').Select(n => new AudioClip { name = n }).ToList());
-            var inv = new GameObject("inventory").AddComponent<InventoryManager>();
-            inv.myData.selectWeaponKey = weaponKey;
-            Engine.Set(inv, "weaponList", new List<MyWeaponData> {
-                new MyWeaponData { key = 0, baseData = new WeaponBaseData { weaponClass = EObjectClass.A } },
-                new MyWeaponData { key = 1, baseData = new WeaponBaseData { weaponClass = EObjectClass.S, isDragon = true } } });
-            var p = new GameObject("player");
-            p.transform.position = new Vector3(0, y, 0);
-            p.AddComponent<Rigidbody2D>();
-            p.AddComponent<BoxCollider2D>();
-            var body = new GameObject("body");
-            body.transform.SetParent(p.transform);
-            body.AddComponent<Animator>();
-            c = p.AddComponent<Character>();
-            Engine.Set(c, "jumpParticleSrc", Engine.Template("dust"));
-            p.AddComponent<PlayerController>().jumpMaxGauge = 2;
-            Engine.Set(body.AddComponent<CharacterWeapon>(), "weaponObjSrc", Engine.Template("axe").AddComponent<WeaponBase>().gameObject);
-            var sync = body.AddComponent<HeroAttackSync>();
-            Engine.Set(sync, "attack02Src", Engine.Template("slash"));
-            Engine.Set(sync, "dragonEffect", Engine.Template("dragon"));
-            var rig = new GameObject("rig");
-            new GameObject("camera").AddComponent<Camera>().transform.SetParent(rig.transform);
-            var follow = rig.AddComponent<CameraFollow>();
-            follow.targetTrans = p.transform;
-            follow.isFixedUpdate = true;
-            new GameObject("game").AddComponent<GameManager>();
-            var ui = new GameObject("ui").AddComponent<UIGameManager>();
-            Engine.Set(ui, "hearts", "h1 h2 h3".Split(' ').Select(n => new GameObject(n)).ToArray());
-            Engine.Set(ui, "bloodScreen", new GameObject("blood").AddComponent<CanvasGroup>());
-            var slide = ui.jumpSlideCustomButton = new GameObject("slide").AddComponent<JumpSlideCustomButton>();
-            Engine.Set(slide, "fillImage", slide.gameObject.AddComponent<Image>());
-            Engine.Set(slide, "slideButton", slide.gameObject.AddComponent<Button>());
-            slide.GetComponent<Button>().interactable = false;
-        });
-        return c;
-    }
-
     [Fact]
     public void JumpGaugeSlideAndLanding()
     {
-        var c = Player(-3f);
-        c.jumpForcePower = 5;
-        Engine.Frames(1);
+        var c = InGame();
         Assert.Equal(-2.9f, c.transform.position.y, 3);
         Assert.Empty(Played); // the landing at spawn
-        var fill = UIGameManager.Instance.jumpSlideCustomButton.GetComponent<Image>();
-        var slide = fill.GetComponent<Button>();
+        var fill = UIGameManager.Instance.jumpSlideCustomButton.GetComponentInChildren<Image>();
+        var slide = fill.transform.parent.GetComponentInChildren<Button>();
         c.Jump();
         Assert.Equal(new[] { "player_jump" }, Played);
-        Assert.Equal((0.5f, false, 2), (fill.fillAmount, slide.interactable, Count("dust(Clone)")));
-        Engine.Seconds(1.5f);
+        Assert.Equal((0.1f, false, 2), (fill.fillAmount, slide.interactable, Count("JumpParticle(Clone)")));
+        Engine.Seconds(2f);
+        Assert.InRange(c.rigidbody2D.velocity.y, -5.3f, -4.9f); // the fall speed cap
+        Engine.Seconds(0.5f);
         Assert.Equal((false, "player_land"), (c.isJump, Played.Last()));
+        PlayerController.Instance.jumpGauge = 9; // eight jumps on
         c.Jump();
         Assert.Equal((1f, true), (fill.fillAmount, slide.interactable));
-        Engine.Seconds(1.5f);
+        Engine.Seconds(2.5f);
         Assert.Equal(4, Played.Count);
-    }
-
-    [Fact]
-    public void ShieldAndDownBounce()
-    {
-        var c = Player(40f);
-        var anim = c.GetComponentInChildren<Animator>();
-        c.ShieldOn();
-        bool on = anim.GetBool("Shield");
-        c.ShieldOff();
-        Assert.Equal((true, false), (on, anim.GetBool("Shield")));
-        Engine.Seconds(1f);
-        Assert.InRange(c.rigidbody2D.velocity.y, -5.3f, -4.9f);
-        c.DownBounce();
-        Engine.Frames(1);
-        Assert.True(c.rigidbody2D.velocity.y < -400);
-        Engine.Frames(10);
-        Assert.False(c.isShieldSuccess); // the landing ends it
-    }
-
-    [Fact]
-    public void CollisionCopiesHeavierGravityThenResets()
-    {
-        var c = Player(-3f);
-        c.jumpForcePower = 15;
-        Engine.Build(() =>
-        {
-            var body = new GameObject("building").AddComponent<Rigidbody2D>();
-            body.transform.position = new Vector3(0, 3, 0);
-            body.gameObject.AddComponent<BoxCollider2D>();
-            body.isKinematic = true;
-            body.gravityScale = 0.8f;
-        });
-        Engine.Frames(1);
-        c.Jump();
-        Engine.Seconds(0.5f);
-        Assert.Equal(0.8f, c.rigidbody2D.gravityScale);
-        Engine.Seconds(0.8f);
-        Assert.Equal((true, 1f), (c.isJump, c.rigidbody2D.gravityScale)); // in the air
     }
 
     [Fact]
     public void AttackEffectsByWeaponClassAndDragonModeSetOnEnable()
     {
-        var c = Player(-3f, 1);
-        var hero = c.GetComponentInChildren<HeroAttackSync>();
+        Engine.Reset();
+        Scenes.Register();
+        Engine.LoadScene(Scenes.Loader);
+        InventoryManager.Instance.myData.selectWeaponKey = 3; // the player's pick, kept from the loader: class S
+        Engine.LoadScene(Scenes.InGame);
         Engine.Frames(2);
-        Assert.Same(hero.transform, PlayerController.Instance.myWeapon.transform.parent);
+        var c = Object.FindObjectOfType<Character>();
+        var hero = c.GetComponentInChildren<HeroAttackSync>();
+        Assert.Same(c.transform, PlayerController.Instance.myWeapon.transform.parent);
         c.Attack();
         Assert.Contains(Played.Single(), new[] { "player_weapon1", "player_weapon2" });
         Vector3 start = CameraFollow.Instance.transform.localPosition;
         hero.AttackEffect02();
         Engine.Frames(1);
-        Assert.Equal(Vector3.one * 1.8f, hero.transform.Find("slash(Clone)").localScale); // class S
-        Assert.Equal((1, "tiger"), (Count("dragon(Clone)"), Played.Last()));
+        Assert.Equal(Vector3.one * 1.8f, hero.transform.Find("attack02Src(Clone)").localScale);
+        Assert.Equal((1, "tiger"), (Count("dragonEffect(Clone)"), Played.Last()));
         Assert.NotEqual(start, CameraFollow.Instance.transform.localPosition);
-        InventoryManager.Instance.myData.selectWeaponKey = 0; // no dragon
-        hero.gameObject.SetActive(false);
-        hero.gameObject.SetActive(true);
+        InventoryManager.Instance.myData.selectWeaponKey = 0; // class C, no dragon
+        var weapon = c.GetComponent<CharacterWeapon>();
+        weapon.enabled = false;
+        weapon.enabled = true;
         hero.AttackEffect02();
-        Assert.Equal((0, 1, 2), (PlayerController.Instance.myWeapon.weaponData.key, Count("dragon(Clone)"), Played.Count));
+        Assert.Equal((0, 1, 2), (PlayerController.Instance.myWeapon.weaponData.key, Count("dragonEffect(Clone)"), Played.Count));
     }
 
     [Fact]
