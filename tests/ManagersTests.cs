@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -77,52 +76,31 @@ public class ManagersTests
         Assert.True(Played.Count(n => n == "fireworks_ready") >= 2);
     }
 
-    // Entries for keys 0, 1..., with every sprite of an entry the same.
-    static List<T> Table<T>(params Sprite[] sprites) where T : new() => sprites.Select((s, i) =>
-    {
-        var d = new T();
-        foreach (var f in typeof(T).GetFields()) f.SetValue(d, f.Name == "key" ? Enum.ToObject(f.FieldType, i) : s);
-        return d;
-    }).ToList();
-
     [Fact]
     public void CostumeSavedAndPreviewHatHiddenShieldKept()
     {
         Engine.Reset();
         PlayerPrefs.DeleteAll();
-        Sprite basic = new Sprite(), knight = new Sprite();
-        CharacterCostume cc = null;
-        var parts = typeof(CharacterCostume).GetFields(BindingFlags.NonPublic | BindingFlags.Instance).Where(f => f.FieldType == typeof(SpriteRenderer));
-        Engine.Build(() =>
-        {
-            var saved = new GameObject("info").AddComponent<PlayerInfo>().myData; // all Knight
-            foreach (var f in typeof(PlayerData).GetFields().Where(f => f.FieldType.IsEnum)) f.SetValue(saved, Enum.ToObject(f.FieldType, 1));
-            var dm = new GameObject("data").AddComponent<DataManager>();
-            Engine.Set(dm, "costumeHeadList", Table<CostumeHeadData>(basic, knight));
-            Engine.Set(dm, "costumeClothesList", Table<CostumeClothesData>(basic, knight));
-            Engine.Set(dm, "costumePantsList", Table<CostumePantsData>(basic, knight));
-            Engine.Set(dm, "costumeHatList", Table<CostumeHatData>(null, knight));
-            Engine.Set(dm, "costumeShieldList", Table<CostumeShieldData>(null, knight));
-            cc = new GameObject("character").AddComponent<CharacterCostume>();
-            foreach (var f in parts) f.SetValue(cc, new GameObject(f.Name).AddComponent<SpriteRenderer>());
-        });
-        SpriteRenderer Part(string n) => Engine.Get<SpriteRenderer>(cc, n);
-        Assert.All(parts, f => Assert.Same(knight, Part(f.Name).sprite));
+        Scenes.Register();
+        Engine.LoadScene(Scenes.Loader);
+        var saved = PlayerInfo.Instance.myData; // all Knight
+        foreach (var f in typeof(PlayerData).GetFields().Where(f => f.FieldType.IsEnum)) f.SetValue(saved, Enum.ToObject(f.FieldType, 1));
+        Engine.Seconds(1.6f); // the lobby
+        var cc = Object.FindObjectOfType<CharacterCostume>();
+        Assert.All(cc.GetComponentsInChildren<CostumePart>(), p => Assert.EndsWith("_Knight", p.GetComponent<SpriteRenderer>().sprite.name));
         cc.HeadRefresh(ECostumeHead.Basic);
         cc.PantsRefresh(ECostumePants.Basic);
         cc.HatRefresh(ECostumeHat.None);
         cc.ShieldRefresh(ECostumeShield.None);
-        Assert.Equal((basic, basic, knight, knight), (Part("headSR").sprite, Part("rightLeg1SR").sprite, Part("bodySR").sprite, Part("shieldSR").sprite));
-        Assert.False(Part("hatSR").gameObject.activeSelf);
+        string Part(string n) => cc.transform.Find(n).GetComponent<SpriteRenderer>().sprite.name;
+        Assert.Equal(("head_Basic", "right_leg1_Basic", "body_Knight", "shield_Knight"), (Part("head"), Part("rightLeg1"), Part("body"), Part("shield")));
+        Assert.False(cc.transform.Find("hat").gameObject.activeSelf);
     }
 
     [Fact]
     public void GhostOffStopsTheAxeTrail()
     {
-        Engine.Reset();
-        Scenes.Register();
-        Engine.LoadScene(Scenes.InGame);
-        Engine.Frames(10);
+        InGame();
         var first = Engine.Live().First(g => g.name == "Ghost").GetComponent<SpriteRenderer>();
         Assert.True(Count("Ghost") >= 2 && first.color.a < 1); // fading copies
         UnityEngine.Object.FindObjectOfType<AxeGhostTemp>().GhostOff();
