@@ -12,25 +12,17 @@ public class PercentTests
     public void GoHooksExtraDataToTheLoadThenLoadsScene1()
     {
         Engine.Reset();
-        bool scene1 = false;
-        Engine.AddScene(1, () => scene1 = true);
-        PlayerInfo info = null;
-        Engine.Build(() =>
-        {
-            info = new GameObject("info").AddComponent<PlayerInfo>();
-            var promo = new GameObject("promo").AddComponent<CrossPromotion>();
-            Engine.Set(promo, "promotion", new PromotionData());
-            new GameObject("go").AddComponent<Go>();
-        });
+        PlayerPrefs.DeleteAll();
+        Scenes.Register();
+        Engine.LoadScene(Scenes.Loader);
+        var info = PlayerInfo.Instance;
         info.myData.diamond = 7;
         info.SaveData();
         info.myData.diamond = 0;
         Engine.Seconds(1.4f);
-        Assert.Equal(7, info.myData.diamond);
-        Assert.False(scene1);
+        Assert.Equal((7, Scenes.Loader), (info.myData.diamond, SceneManager.GetActiveScene().buildIndex));
         Engine.Seconds(0.2f);
-        Assert.True(scene1);
-        Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
+        Assert.Equal(Scenes.Lobby, SceneManager.GetActiveScene().buildIndex);
     }
 
     // The loader's backgrounds, for an image and a video, under the promotion that brings an image or fails.
