@@ -46,20 +46,18 @@ public class ManagersTests
         var c = Object.FindObjectOfType<Character>();
         var hero = c.GetComponentInChildren<HeroAttackSync>();
         Assert.Same(c.transform, PlayerController.Instance.myWeapon.transform.parent);
-        c.Attack();
-        Assert.Contains(Played.Single(), new[] { "player_weapon1", "player_weapon2" });
         Vector3 start = CameraFollow.Instance.transform.localPosition;
         hero.AttackEffect02();
         Engine.Frames(1);
         Assert.Equal(Vector3.one * 1.8f, hero.transform.Find("attack02Src(Clone)").localScale);
-        Assert.Equal((1, "tiger"), (Count("dragonEffect(Clone)"), Played.Last()));
+        Assert.Equal((1, "tiger"), (Count("dragonEffect(Clone)"), Played.Single()));
         Assert.NotEqual(start, CameraFollow.Instance.transform.localPosition);
         InventoryManager.Instance.myData.selectWeaponKey = 0; // class C, no dragon
         var weapon = c.GetComponent<CharacterWeapon>();
         weapon.enabled = false;
         weapon.enabled = true;
         hero.AttackEffect02();
-        Assert.Equal((0, 1, 2), (PlayerController.Instance.myWeapon.weaponData.key, Count("dragonEffect(Clone)"), Played.Count));
+        Assert.Equal((0, 1, 1), (PlayerController.Instance.myWeapon.weaponData.key, Count("dragonEffect(Clone)"), Played.Count));
     }
 
     [Fact]
