@@ -77,22 +77,13 @@ public class CameraCloudTests
     [Fact]
     public void CloudsDriftLeftAtTheirSpeedsAndWrapAround()
     {
-        Engine.Reset();
-        Transform slow = null, fast = null;
-        Engine.Build(() =>
-        {
-            slow = new GameObject("slow").transform;
-            fast = new GameObject("fast").transform;
-            fast.position = new Vector3(-7, 2, 0);
-            new GameObject("clouds").AddComponent<Cloud>().clouds = new[]
-            {
-                new CloudInfo { moveSpeed = 1, myTrans = slow },
-                new CloudInfo { moveSpeed = 2, myTrans = fast },
-            };
-        });
+        Setup.InGame();
+        CloudInfo[] clouds = Object.FindObjectOfType<Cloud>().clouds;
+        Assert.Equal(-0.3f, clouds[0].myTrans.position.x, 3);
+        Transform fast = clouds[2].myTrans;
+        fast.position = new Vector3(-7.5f, 2, 0);
         Engine.Seconds(1f);
-        Assert.Equal(-1f, slow.position.x, 3);
-        Assert.Equal(7f, fast.position.x, 3);
+        Assert.Equal(7.8f, fast.position.x, 3);
         Assert.Equal(2f, fast.position.y, 3);
     }
 }

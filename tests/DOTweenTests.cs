@@ -6,9 +6,7 @@ public class DOTweenTests
     [Fact]
     public void TutorialPanelFadesInAndGrows()
     {
-        Engine.Reset();
-        Scenes.Register();
-        Engine.LoadScene(Scenes.InGame);
+        Setup.InGame();
         Transform panel = UIGameManager.Instance.transform.Find("TutorialComplete");
         var group = panel.GetComponent<CanvasGroup>();
         Transform content = panel.Find("Content");
