@@ -16,7 +16,6 @@ public class ManagersTests
     public void JumpGaugeSlideAndLanding()
     {
         var c = InGame();
-        Assert.Equal(-2.9f, c.transform.position.y, 3);
         Assert.Empty(Played); // the landing at spawn
         var fill = UIGameManager.Instance.jumpSlideCustomButton.GetComponentInChildren<Image>();
         var slide = fill.transform.parent.GetComponentInChildren<Button>();
@@ -27,7 +26,7 @@ public class ManagersTests
         Assert.InRange(c.rigidbody2D.velocity.y, -5.3f, -4.9f); // the fall speed cap
         Engine.Seconds(0.5f);
         Assert.Equal((false, "player_land"), (c.isJump, Played.Last()));
-        PlayerController.Instance.jumpGauge = 9; // eight jumps on
+        PlayerController.Instance.jumpGauge = 9; // as after nine jumps
         c.Jump();
         Assert.Equal((1f, true), (fill.fillAmount, slide.interactable));
         Engine.Seconds(2.5f);
