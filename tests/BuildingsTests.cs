@@ -6,22 +6,11 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
+using static Setup;
 
 public class BuildingsTests
 {
     static List<string> Played => AudioSource.played;
-
-    // The in-game scene on the named stage, as the program starts it, a second in: the player on the floor line.
-    static Character InGame(string stage)
-    {
-        Engine.Reset();
-        PlayerPrefs.DeleteAll();
-        Scenes.Register(stage);
-        Engine.LoadScene(Scenes.InGame);
-        Engine.Seconds(1f);
-        Played.Clear();
-        return Object.FindObjectOfType<Character>();
-    }
 
     static void Until(Func<bool> done)
     {
@@ -137,7 +126,11 @@ public class BuildingsTests
         Assert.True(b.rigidbody2D.velocity.y > 0);
         Assert.True(c.rigidbody2D.velocity.y < -c.limitVelocity);
         Engine.Seconds(1f);
-        Assert.Equal(-2.9f, c.transform.position.y);
+        Assert.Equal((-2.9f, false), (c.transform.position.y, c.isShieldSuccess)); // the landing ends the bounce
+        var anim = c.GetComponentInChildren<Animator>();
+        bool on = anim.GetBool("Shield");
+        c.ShieldOff();
+        Assert.Equal((true, false), (on, anim.GetBool("Shield")));
     }
 
     // The stage's boss, reached through its spawn order: each earlier building broken floor by floor.
