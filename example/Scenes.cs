@@ -388,7 +388,7 @@ public static class Scenes
         return point.transform;
     }
 
-    /// <summary>A building template: a falling body with its floors stacked from the lowest up.</summary>
+    /// <summary>A building template: a falling body with its floors stacked from the lowest up, three hits each.</summary>
     private static GameObject Building(string name, Type kind, params Type[] floors)
     {
         var building = Engine.Template(name);
@@ -402,7 +402,7 @@ public static class Scenes
             var floor = Make("Floor" + i, building.transform);
             floor.transform.localPosition = new Vector3(0, i + 0.5f, 0);
             floor.AddComponent<SpriteRenderer>().sprite = Art(name + "_floor");
-            floor.AddComponent<Floor>();
+            Engine.Set(floor.AddComponent<Floor>(), "hp", 3);
             floor.AddComponent(floors[i]);
         }
         return building;

@@ -22,14 +22,18 @@ public class ExampleTests
         {
             character.Jump(); // refused inside the building
             Assert.Equal((false, Vector2.zero), (character.isJump, character.rigidbody2D.velocity));
-            AudioSource.played.Clear();
             Vector3 at = floor.transform.position;
-            character.Attack();
-            hero.AttackEffect01();
-            Engine.Frames(1);
-            Assert.Matches("^player_weapon[12] wood_hit[123] wood_break1$", string.Join(" ", AudioSource.played));
+            foreach (string broken in new[] { "", "", " wood_break1" })
+            {
+                Assert.True(floor);
+                AudioSource.played.Clear();
+                character.Attack();
+                hero.AttackEffect01();
+                Engine.Frames(1);
+                Assert.Matches("^player_weapon[12] wood_hit[123]" + broken + "$", string.Join(" ", AudioSource.played));
+                Engine.Seconds(0.5f); // the effect's lifetime
+            }
             Assert.True(!floor && wood.particleCount > 0 && wood.transform.position == at);
-            Engine.Seconds(0.5f); // the effect's lifetime
         }
         Assert.False(building || character.isCrossBuilding);
         Assert.Equal("Mushroom(Clone)", Object.FindObjectsOfType<Building>().Single().name);
