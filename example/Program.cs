@@ -6,8 +6,8 @@ using UnityEngine.SceneManagement;
 /// <summary>
 /// The host's part of the game: registers the scenes, starts one (scene 0 by default, or the one the first
 /// argument names, as pressing Play on it does in the editor) and runs the frames for some seconds (the second
-/// argument, 4 by default), the in-game scene on the stage the third names (forest by default; sky, desert, deepsea,
-/// steampunk), then quits. Debug.Log output goes to standard output.
+/// argument, 4 by default), with the in-game scene's stage named by the third (forest by default; sky, desert,
+/// deepsea, steampunk), then quits. Debug.Log output goes to standard output.
 /// </summary>
 public static class Program
 {
