@@ -268,7 +268,7 @@ namespace UnityEngine
                     continue;
                 }
                 object current = top.Current;
-                if (current is IEnumerator nested && !(current is CustomYieldInstruction))
+                if (current is IEnumerator nested)
                 {
                     co.stack.Push(nested);
                     continue;
