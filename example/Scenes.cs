@@ -209,10 +209,10 @@ public static class Scenes
         var follow = rig.AddComponent<CameraFollow>();
         follow.isFixedUpdate = true;
 
-        // The ground, its top a little under the standing player's feet (y -3.9), so that a falling player still
-        // passes the floor line and lands.
+        // The ground, its top half a unit under the standing player's feet (y -3.9): layers are not modelled, so a
+        // falling player, even one a shield's bounce hurls down, passes the floor line and lands before meeting it.
         var ground = Add<BoxCollider2D>("Ground");
-        ground.transform.position = new Vector3(0, -4.6f, 0);
+        ground.transform.position = new Vector3(0, -4.9f, 0);
         ground.size = new Vector2(20, 1);
         var player = Character(Make("Player"));
         player.transform.position = new Vector3(0, -2.9f, 0);

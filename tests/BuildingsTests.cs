@@ -127,6 +127,7 @@ public class BuildingsTests
         Assert.True(c.rigidbody2D.velocity.y < -c.limitVelocity);
         Engine.Seconds(1f);
         Assert.Equal((-2.9f, false), (c.transform.position.y, c.isShieldSuccess)); // the landing ends the bounce
+        Assert.DoesNotContain(Engine.Logs, log => log.Contains("Exception")); // the fall never met the ground
         var anim = c.GetComponentInChildren<Animator>();
         bool on = anim.GetBool("Shield");
         c.ShieldOff();

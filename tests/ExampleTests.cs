@@ -14,7 +14,7 @@ public class ExampleTests
         Building building = Object.FindObjectsOfType<Building>().Single();
         Assert.Equal("WoodBuilding(Clone)", building.name);
         Engine.Seconds(4f); // landed on the ground
-        Assert.Equal(-4.1f, building.transform.position.y, 3);
+        Assert.Equal(-4.4f, building.transform.position.y, 3);
         Assert.Equal((0f, "building_down"), (building.rigidbody2D.velocity.y, AudioSource.played.Single()));
         var hero = character.GetComponentInChildren<HeroAttackSync>();
         var wood = Engine.Live().Single(g => g.name == "woodParticle").GetComponent<ParticleSystem>();
