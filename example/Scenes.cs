@@ -241,7 +241,9 @@ public static class Scenes
         Engine.Set(ui, "bloodScreen", blood);
         Engine.Set(ui, "diamondText", Add<Text>("Diamonds", ui.transform));
         ui.jumpSlideCustomButton = Add<JumpSlideCustomButton>("JumpSlideButton", ui.transform);
-        Engine.Set(ui.jumpSlideCustomButton, "fillImage", Add<Image>("Fill", ui.jumpSlideCustomButton.transform));
+        var fill = Add<Image>("Fill", ui.jumpSlideCustomButton.transform);
+        fill.fillAmount = 0;
+        Engine.Set(ui.jumpSlideCustomButton, "fillImage", fill);
         var slide = Add<Button>("SlideButton", ui.jumpSlideCustomButton.transform);
         slide.interactable = false;
         Engine.Set(ui.jumpSlideCustomButton, "slideButton", slide);

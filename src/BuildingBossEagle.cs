@@ -92,11 +92,11 @@ public class BuildingBossEagle : Building
             
             // Lowers the threshold past the current health in 0.2 steps. Example: at 0.9 and 0.55
             // health, 0.9 becomes 0.7, then 0.5.
-            if (tmpPercentage < targetRatio)
+            if (tmpPercentage <= targetRatio)
             {
                 targetRatio -= decreaseTargetRatio;
 
-                while (tmpPercentage < targetRatio)
+                while (tmpPercentage <= targetRatio)
                 {
                     Debug.Log(targetRatio);
                     targetRatio -= decreaseTargetRatio;

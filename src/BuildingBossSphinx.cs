@@ -76,11 +76,11 @@ public class BuildingBossSphinx : Building
 
                 // Steps the threshold below the current health in 0.2 steps, so each pattern fires
                 // once per band.
-                if (tmpPercentage < targetRatio)
+                if (tmpPercentage <= targetRatio)
                 {
                     targetRatio -= decreaseTargetRatio;
 
-                    while (tmpPercentage < targetRatio)
+                    while (tmpPercentage <= targetRatio)
                     {
                         Debug.Log(targetRatio);
                         targetRatio -= decreaseTargetRatio;

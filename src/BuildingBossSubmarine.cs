@@ -147,11 +147,11 @@ public class BuildingBossSubmarine : Building
 
         // Steps the threshold down past the current health, so one pattern is not replayed for
         // damage already taken. Example: at 0.85 and 0.50 health, 0.85 becomes 0.60, then 0.35.
-        if (tmpPercentage < targetRatio)
+        if (tmpPercentage <= targetRatio)
         {
             targetRatio -= decreaseTargetRatio;
             Debug.Log(targetRatio);
-            while (tmpPercentage < targetRatio)
+            while (tmpPercentage <= targetRatio)
             {
                 Debug.Log(targetRatio);
                 targetRatio -= decreaseTargetRatio;

@@ -59,12 +59,12 @@ public class BuildingBossTrain : Building
             isSkilling = false;
             // Ratio from 0 to 1 with four decimals, e.g. 4321/10000 HP gives 0.4321.
             float checkRatio = (floorList[0].nowHp * 10000 / floorList[0].maxHp).IntValue() / 10000f;
-            if (checkRatio < targetRatio)
+            if (checkRatio <= targetRatio)
             {
                 targetRatio -= decreaseTargetRatio;
                 // Skips every threshold already passed so one heavy hit cannot queue several
                 // slams: at 0.43, 0.9 drops to 0.75, 0.6 and then 0.45, ending at 0.3.
-                while (checkRatio < targetRatio)
+                while (checkRatio <= targetRatio)
                 {
                     Debug.Log(targetRatio);
                     targetRatio -= decreaseTargetRatio;

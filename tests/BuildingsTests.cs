@@ -176,7 +176,7 @@ public class BuildingsTests
     }
 
     [Fact]
-    public void TrainRisesAndSlamsPastEachThresholdSteppingItAfterTheBounce()
+    public void TrainRisesAndSlamsOncePerThresholdSteppingItAfterTheBounce()
     {
         var train = Boss<BuildingBossTrain>("steampunk");
         var anim = train.GetComponentInChildren<Animator>();
@@ -184,6 +184,10 @@ public class BuildingsTests
         Assert.Equal("Attack", anim.currentState);
         Engine.Seconds(0.7f);
         Assert.Equal(7f, train.transform.position.y, 1);
+        MeetDive(train);
+        Assert.Equal(0.75f, Target(train), 3);
+        train.Hit(1); // 179 of 200: the 0.9 band's slam is spent
+        Assert.Equal("Idle", anim.currentState);
         Hit(train, 100);
         MeetDive(train);
         Assert.Equal("Idle", anim.currentState);

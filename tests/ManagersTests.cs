@@ -19,6 +19,7 @@ public class ManagersTests
         Assert.Empty(Played); // the landing at spawn
         var fill = UIGameManager.Instance.jumpSlideCustomButton.GetComponentInChildren<Image>();
         var slide = fill.transform.parent.GetComponentInChildren<Button>();
+        Assert.Equal(0f, fill.fillAmount); // as the gauge, empty
         c.Jump();
         Assert.Equal(new[] { "player_jump" }, Played);
         Assert.Equal((0.1f, false, 2), (fill.fillAmount, slide.interactable, Count("JumpParticle(Clone)")));
