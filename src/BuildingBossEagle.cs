@@ -158,7 +158,12 @@ public class BuildingBossEagle : Building
             eggTrans.DOScale(1, 0.4f);
 
             yield return new WaitForSeconds(0.3f);
-            eggTrans.GetComponent<Rigidbody2D>().isKinematic = false;
+            // The egg may already be broken while it hangs. Unity's null check catches that
+            // before its Rigidbody is touched.
+            if (eggTrans != null)
+            {
+                eggTrans.GetComponent<Rigidbody2D>().isKinematic = false;
+            }
             yield return new WaitForSeconds(0.2f);
         }
 

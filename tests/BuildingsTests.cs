@@ -206,10 +206,12 @@ public class BuildingsTests
         Assert.Equal(4f, eagle.transform.position.y, 3);
         Hit(eagle, 19);
         Assert.Equal("Skill", anim.currentState);
-        Engine.Seconds(7.3f);
+        Engine.Seconds(1.3f);
+        Engine.Live().Single(g => g.name == "Egg(Clone)").GetComponent<Building>().Hit(1); // broken while it hangs
+        Engine.Seconds(6f);
         Assert.Equal("SkillOver", anim.currentState);
         var eggs = Engine.Live().Where(g => g.name == "Egg(Clone)").ToList();
-        Assert.Equal(12, eggs.Count);
+        Assert.Equal(11, eggs.Count);
         Assert.All(eggs, e => Assert.Equal(1, e.GetComponent<Building>().floorList[0].nowHp.IntValue()));
         eggs.ForEach(e => e.GetComponent<Building>().Hit(1)); // the eggs that landed over the player, broken
         Engine.Frames(1);
