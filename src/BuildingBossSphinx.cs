@@ -189,9 +189,9 @@ public class BuildingBossSphinx : Building
 
         yield return new WaitForSeconds(7f);
 
-        // Waits for any dive started during the window to bounce before restoring, so the two
-        // patterns do not overlap.
-        yield return new WaitUntil(() => isDropDown == false);
+        // Waits for any dive started during the window, windup included, to bounce before
+        // restoring, so the two patterns do not overlap.
+        yield return new WaitUntil(() => isDownSkill == false);
 
         isSkilling = true;
         transform.DOMoveY(targetY, 0.6f);

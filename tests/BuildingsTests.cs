@@ -251,13 +251,13 @@ public class BuildingsTests
         Assert.Equal(7f, sphinx.transform.position.y, 3);
         Assert.Equal(0f, sprites[0].color.a, 3);
         Assert.Equal(0.5f, sprites[1].color.a, 3);
-        Engine.Seconds(0.5f);
+        Engine.Seconds(6.9f); // a dive late in the window: its windup outlasts the window
         Hit(sphinx, 20);
         Engine.Seconds(1.2f);
         Assert.Equal(1f, sprites[2].color.a, 3);
         MeetDive(sphinx);
-        Assert.Equal(0.7f, Target(sphinx), 3);
-        Engine.Seconds(7.2f);
+        Assert.Equal((0.7f, 0f), (Target(sphinx), sprites[0].color.a)); // the restore waits for the bounce
+        Engine.Seconds(2f);
         Assert.Equal(1f, sprites[0].color.a, 3);
         Assert.Equal(0f, sprites[1].color.a, 3);
         Assert.Equal(0f, sprites[2].color.a, 3);
