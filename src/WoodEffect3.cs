@@ -1,5 +1,3 @@
-using System;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 /// <summary>
@@ -11,8 +9,7 @@ public class WoodEffect3 : FloorBreakEffect
     {
         if (StageForestInfo.Instance)
         {
-            // 0x16 equals 22, the count used by the other wood effects.
-            StageForestInfo.Instance.WoodParticle3(base.transform.position, 0x16);
+            StageForestInfo.Instance.WoodParticle3(transform.position, 22);
         }
     }
 
