@@ -4,8 +4,4 @@ using UnityEngine;
 /// Empty component with no fields or behaviour.
 /// </summary>
 public class Skill : MonoBehaviour {
-	public Skill()
-	{
-
-	}
 }
