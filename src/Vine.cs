@@ -25,19 +25,19 @@ public class Vine : MonoBehaviour {
     }
     public void ParticlePlay()
     {
-        float euler = 1;
+        float scale = 1;
         // Parents scaled 2 or more on y use scale 1, smaller ones 0.5.
         if (transform.parent.localScale.y >= 2)
         {
-            euler = 1;
+            scale = 1;
 
         }
         else
         {
-            euler = 0.5f;
+            scale = 0.5f;
         }
         // Uses the forest stage's instance, not this stage's.
-        StageForestInfo.Instance.VineParticle(transform.position, transform.up,euler);
+        StageForestInfo.Instance.VineParticle(transform.position, transform.up,scale);
     }
     private void OnTriggerEnter2D(Collider2D col)
     {
