@@ -120,7 +120,7 @@ public class Character : MonoBehaviour
 
             PlayerController.Instance.jumpGauge++;
 
-            UIGameManager.Instance.jumpSlideCustomButton.SlideFillAmount((float)PlayerController.Instance.jumpGauge / (float)PlayerController.Instance.jumpMaxGauge);
+            UIGameManager.Instance.jumpSlideCustomButton.SlideFillAmount((float)PlayerController.Instance.jumpGauge / PlayerController.Instance.jumpMaxGauge);
 
             // The slide button is enabled exactly when the gauge reaches its max; equality is
             // used, so overshoot won't trigger it.

@@ -8,7 +8,7 @@ namespace Percent.View
     {
 
         public PromotionType type;
-        Percent.Tween.PercentTween tweener;
+        PercentTween tweener;
 
         protected override void Awake()
         {
